@@ -1,0 +1,64 @@
+using SeldeTra.Models;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SeldeTra.Views
+{
+    [DesignTimeVisible(false)]
+    public partial class MenuPage : ContentPage
+    {
+        MainPage RootPage { get => Application.Current.MainPage as MainPage; }
+
+        public MenuPage()
+        {
+            InitializeComponent();
+
+            // The stored categories come first. The four fixed entries are appended after them, so
+            // they always end the menu.
+            List<RssCateg> lCategs = RssDB.myDb.Table<RssCateg>().ToList();
+            lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nFavoris, TitleAR = "مفضلة", TitleFR = "Favoris", TitleEN = "Favorites", Icon = "favorite.png" });
+            lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nSources, TitleAR = "مصادر", TitleFR = "Sources", TitleEN = "Sources", Icon = "rss.png" });
+            lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nShare, TitleAR = "شارك", TitleFR = "Partager", TitleEN = "Share", Icon = "share.png" });
+            lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nAbout, TitleAR = "من نحن", TitleFR = "à Propos", TitleEN = "About", Icon = "about.png" });
+            ListViewMenu.ItemsSource = lCategs;
+
+            ListViewMenu.ItemTapped += async (sender, e) =>
+            {
+                if (e.Item == null)
+                    return;
+
+                var item = (RssCateg)e.Item;
+                var X = ((RssDB.nCategories)(item.ID_Categ));
+
+                // Share is checked before navigation because it opens the platform share sheet and
+                // never navigates. Every other entry, stored or fixed, goes to NavigateFromMenu.
+                if ((int)item.ID_Categ == (int)RssDB.nCategories.nShare)
+                {
+                    // The store link suffix is the vAPPPays enum name with every "n" removed, so
+                    // renaming that enum member changes the shared link.
+                    await Share.RequestAsync(new ShareTextRequest { Uri = "https://play.google.com/store/apps/details?id=com.akhbar.APP_INFO_" + RssDB.vAPPPays.ToString().Replace("n", ""), Title = "Share APP-Link." });
+                }
+                else
+                {
+                    await RootPage.NavigateFromMenu(X, (int)item.ID_Categ, item.Title);
+                }
+            };
+
+            ListViewMenu.ItemSelected += ListViewCancel_ItemSelected;
+        }
+
+        /// <summary>
+        /// Clearing the selection right away lets the same entry be tapped again and leaves no
+        /// highlight.
+        /// </summary>
+        void ListViewCancel_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            ((ListView)sender).SelectedItem = null;
+        }
+    }
+}

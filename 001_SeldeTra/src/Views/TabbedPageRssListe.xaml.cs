@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SeldeTra.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TabbedPageRssListe : TabbedPage
+    {
+        public TabbedPageRssListe ()
+        {
+            InitializeComponent();
+
+            On<Xamarin.Forms.PlatformConfiguration.Android>().SetToolbarPlacement(Xamarin.Forms.PlatformConfiguration.AndroidSpecific.ToolbarPlacement.Bottom);
+
+            // Create Tabs
+            List<Models.RssCateg> vRss = Models.RssDB.myDb.Table<Models.RssCateg>().Take(3).ToList();
+
+            // Only the first three categories get a tab; fewer rows give fewer tabs.
+            for (int i = 0; i < vRss.Count(); i++)
+            {
+                // RssListe takes the title before the ID, the reverse of CategLinksPage.
+                Children.Add(new RssListe(vRss[i].Title, vRss[i].ID_Categ, null));
+            }          
+        }
+
+
+        private async void VerifyLasVersion() // verify the last version
+        {
+            try {
+                if (Models.RssDB.NewRealeasShown) {
+                    return;
+                }
+
+                // The store lookup needs a network, so without internet nothing is asked.
+                if (Xamarin.Essentials.Connectivity.NetworkAccess != Xamarin.Essentials.NetworkAccess.Internet) {
+                    return;
+                }
+
+              string sVrsActual = Plugin.LatestVersion.CrossLatestVersion.Current.InstalledVersionNumber;
+              string sVrsDoit = await Plugin.LatestVersion.CrossLatestVersion.Current.GetLatestVersionNumber();
+
+              if (sVrsActual != sVrsDoit && !string.IsNullOrEmpty(sVrsDoit)) {
+                    // Set before the alert so any later call returns early, even while the dialog
+                    // is still open.
+                    Models.RssDB.NewRealeasShown = true;
+
+                    string pContrTq = " هناك إصدار جديد متاح من هذا التطبيق. هل ترغب في تحديث الآن";
+                    string pContrFr = "Une nouvelle version de cette application est disponible. Souhaitez-vous la mettre à jour maintenant ?";
+
+                    string pContrl = pContrTq;
+
+                    // Every language other than French gets the first message.
+                    if (Models.RssDB.vAPPLang == Models.RssDB.nEnumLANG.nFr) {
+                        pContrl = pContrFr;
+                    }
+
+                    if (await DisplayAlert(Xamarin.Essentials.AppInfo.Name + " V" + Xamarin.Essentials.AppInfo.VersionString,  pContrl, "Yes", "No")) {
+                        await Plugin.LatestVersion.CrossLatestVersion.Current.OpenAppInStore();
+                    }
+                }
+            }
+            catch
+            {
+
+            }
+        }
+
+    }
+
+}
