@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using static Xamarin.Forms.PlatformConfiguration.AndroidSpecific.TabbedPage;
 using Xamarin.Forms.Xaml;
 
 namespace SeldeTra.Views

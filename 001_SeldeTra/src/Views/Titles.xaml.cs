@@ -24,9 +24,9 @@ namespace SeldeTra.Views
             _sTitleRSS = TitleRss;
             _sUrlRSS = UrlRSS;
             lbRssTitle.Text = _sTitleRSS;
-            List<Item> itemSource = new List<Item>();
-            itemSource.Add(new Item());
-            itemSource.Add(new Item());
+            List<RssItemViewModel> itemSource = new List<RssItemViewModel>();
+            itemSource.Add(new RssItemViewModel());
+            itemSource.Add(new RssItemViewModel());
             listView.ItemsSource = itemSource;
         }
 

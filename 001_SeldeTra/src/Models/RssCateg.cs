@@ -1,0 +1,34 @@
+using SQLite;
+
+namespace SeldeTra.Models
+{
+    /// <summary>
+    /// A news category. Title is not stored: it follows RssDB.vAPPLang.
+    /// </summary>
+    public class RssCateg
+    {
+        [PrimaryKey]
+        public RssDB.nCategories ID_Categ { get; set; }
+        public string TitleAR { get; set; }
+        public string TitleFR { get; set; }
+        public string TitleEN { get; set; }
+        public string Icon { get; set; }
+
+        [Ignore]
+        public string Title
+        {
+            get
+            {
+                switch (RssDB.vAPPLang)
+                {
+                    case RssDB.nEnumLANG.nFr:
+                        return TitleFR;
+                    case RssDB.nEnumLANG.nEn:
+                        return TitleEN;
+                    default:
+                        return TitleAR;
+                }
+            }
+        }
+    }
+}
