@@ -2,6 +2,7 @@ using Android.Util;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(SeldeTra.Models.AdBanner), typeof(SeldeTra.Droid.AdBanner_Droid))]
 namespace SeldeTra.Droid
 {
     /* Android visual component implementation of Ads Banner */

@@ -58,7 +58,7 @@ namespace SeldeTra.Droid
         /// Public and static, so other code can read which edition was picked; it stays TEST until
         /// InitAdmob_ID runs.
         /// </summary>
-        public static nEnumAPP vAdsAPP = nEnumAPP.TEST;
+        public static nEnumAPP vAdsAPP = nEnumAPP.nTEST;
         /// <summary>
         /// Starts on the test values so reads before InitAdmob_ID still get usable ids.
         /// </summary>
@@ -75,49 +75,47 @@ namespace SeldeTra.Droid
         {
             // Reset first, so an unknown package name always ends on the test edition even if
             // vAdsAPP was changed elsewhere.
-            vAdsAPP = nEnumAPP.TEST;
+            vAdsAPP = nEnumAPP.nTEST;
 
             switch (Xamarin.Essentials.AppInfo.PackageName) {
 
                 // Each known package only sets vAdsAPP and jumps to default, so the id assignment
                 // lives in one place below. A new edition needs a case here and a case in the
                 // inner switch.
-                case "com.galledex.APP_INFO_MAG":
-                    vAdsAPP = nEnumAPP.MAR;
+                case "com.akhbar.APP_INFO_MAG":
+                    vAdsAPP = nEnumAPP.nMAR;
                     goto default;
 
-                case "com.galledex.APP_INFO_ALG":
-                    vAdsAPP = nEnumAPP.ALG;
+                case "com.akhbar.APP_INFO_ALG":
+                    vAdsAPP = nEnumAPP.nALG;
                     goto default;
 
-                case "com.galledex.APP_INFO_SAR":
-                    vAdsAPP = nEnumAPP.SAR;
+                case "com.akhbar.APP_INFO_SAR":
+                    vAdsAPP = nEnumAPP.nSAR;
                     goto default;
 
-                case "com.galledex.APP_INFO_TUN":
-                    vAdsAPP = nEnumAPP.TUN;
+                case "com.akhbar.APP_INFO_TUN":
+                    vAdsAPP = nEnumAPP.nTUN;
                     goto default;
 
-                case "com.galledex.APP_INFO_EGY":
-                    vAdsAPP = nEnumAPP.EGY;
+                case "com.akhbar.APP_INFO_EGY":
+                    vAdsAPP = nEnumAPP.nEGY;
                     goto default;
 
-                case "com.galledex.APP_INFO_FRA":
-                    // This package maps to FRA_FRENCH, not a plain FRA value, and the inner switch
-                    // must match that name.
-                    vAdsAPP = nEnumAPP.FRA_FRENCH;
+                case "com.akhbar.APP_INFO_FRA":
+                    vAdsAPP = nEnumAPP.nFRA;
                     goto default;
 
-                case "com.galledex.APP_INFO_BLG":
-                    vAdsAPP = nEnumAPP.BLG;
+                case "com.akhbar.APP_INFO_BLG":
+                    vAdsAPP = nEnumAPP.nBLG;
                     goto default;
 
-                case "com.galledex.APP_INFO_CAN":
-                    vAdsAPP = nEnumAPP.CAN;
+                case "com.akhbar.APP_INFO_CAN":
+                    vAdsAPP = nEnumAPP.nCAN;
                     goto default;
 
-                case "com.galledex.APP_INFO_UKI":
-                    vAdsAPP = nEnumAPP.UKI;
+                case "com.akhbar.APP_INFO_UKI":
+                    vAdsAPP = nEnumAPP.nUKI;
                     goto default;
 
                 // Reached for every package: directly when no case matched, otherwise by goto
@@ -128,61 +126,61 @@ namespace SeldeTra.Droid
                     // never belong to different editions.
                     switch (Admob_ID.vAdsAPP)
                     {
-                        case nEnumAPP.TEST:
+                        case nEnumAPP.nTEST:
                             AdsAPPLICATION = TEST_AdsAPPLICATION;
                             AdsBanner = TEST_AdsBanner;
                             AdsInterstitial = TEST_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.MAR:
+                        case nEnumAPP.nMAR:
                             AdsAPPLICATION = MAR_AdsAPPLICATION;
                             AdsBanner = MAR_AdsBanner;
                             AdsInterstitial = MAR_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.ALG:
+                        case nEnumAPP.nALG:
                             AdsAPPLICATION = ALG_AdsAPPLICATION;
                             AdsBanner = ALG_AdsBanner;
                             AdsInterstitial = ALG_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.SAR:
+                        case nEnumAPP.nSAR:
                             AdsAPPLICATION = SAR_AdsAPPLICATION;
                             AdsBanner = SAR_AdsBanner;
                             AdsInterstitial = SAR_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.TUN:
+                        case nEnumAPP.nTUN:
                             AdsAPPLICATION = TUN_AdsAPPLICATION;
                             AdsBanner = TUN_AdsBanner;
                             AdsInterstitial = TUN_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.EGY:
+                        case nEnumAPP.nEGY:
                             AdsAPPLICATION = EGY_AdsAPPLICATION;
                             AdsBanner = EGY_AdsBanner;
                             AdsInterstitial = EGY_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.FRA_FRENCH:
+                        case nEnumAPP.nFRA:
                             AdsAPPLICATION = FRA_AdsAPPLICATION;
                             AdsBanner = FRA_AdsBanner;
                             AdsInterstitial = FRA_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.BLG:
+                        case nEnumAPP.nBLG:
                             AdsAPPLICATION = BLG_AdsAPPLICATION;
                             AdsBanner = BLG_AdsBanner;
                             AdsInterstitial = BLG_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.CAN:
+                        case nEnumAPP.nCAN:
                             AdsAPPLICATION = CAN_AdsAPPLICATION;
                             AdsBanner = CAN_AdsBanner;
                             AdsInterstitial = CAN_AdsInterstitial;
                             return AdsAPPLICATION;
 
-                        case nEnumAPP.UKI:
+                        case nEnumAPP.nUKI:
                             AdsAPPLICATION = UKI_AdsAPPLICATION;
                             AdsBanner = UKI_AdsBanner;
                             AdsInterstitial = UKI_AdsInterstitial;
