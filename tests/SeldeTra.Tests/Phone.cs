@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.App;
+using Android.OS;
+using SeldeTra.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SeldeTra.Tests
+{
+    /// <summary>
+    /// The app launched once, as the phone launches it, on a fresh data folder; what the screen
+    /// printed; dialogs answered by the test; and feed files served on 127.0.0.1.
+    /// </summary>
+    static class Phone
+    {
+        static readonly StringBuilder Printed = new StringBuilder();
+        public static readonly ConcurrentDictionary<string, string> Feeds = new ConcurrentDictionary<string, string>();
+        public static readonly ConcurrentDictionary<string, int> Requests = new ConcurrentDictionary<string, int>();
+        public static readonly List<string> Alerts = new List<string>();
+        public static bool AlertAnswer = true;
+        public static string FeedRoot { get; private set; }
+        static bool _launched;
+
+        /// <summary>Launches the app on first call.</summary>
+        public static void Launch()
+        {
+            lock (Alerts)
+            {
+                if (_launched) return;
+                _launched = true;
+            }
+
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("seldetra").FullName);
+            Console.SetOut(new Tee(Console.Out));
+
+            var listener = new HttpListener();
+            int port = FreePort();
+            FeedRoot = $"http://127.0.0.1:{port}/";
+            listener.Prefixes.Add(FeedRoot);
+            listener.Start();
+            Task.Run(() => Serve(listener));
+
+            MessagingCenter.Subscribe<Page, AlertArguments>(Printed, "Xamarin.SendAlert", (page, args) =>
+            {
+                lock (Alerts) Alerts.Add(args.Title + ": " + args.Message);
+                args.SetResult(AlertAnswer);
+            });
+
+            var launcher = typeof(SeldeTra.Droid.MainActivity).Assembly.GetTypes()
+                .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+            Android.App.Application.Context.StartActivity(launcher);
+            WaitUntil(() => Xamarin.Forms.Application.Current?.MainPage is MainPage);
+        }
+
+        public static MainPage Main => (MainPage)Xamarin.Forms.Application.Current.MainPage;
+
+        /// <summary>The page on top of the shown navigation stack, or the top modal.</summary>
+        public static Page Top => OnMain(() =>
+        {
+            var modals = Main.Navigation.ModalStack;
+            if (modals.Count > 0) return modals[modals.Count - 1];
+            var page = ((NavigationPage)Main.Detail).CurrentPage;
+            return page is TabbedPage tabs ? tabs.CurrentPage : page;
+        });
+
+        public static T OnMain<T>(Func<T> read)
+        {
+            var result = new TaskCompletionSource<T>();
+            new Handler(Looper.MainLooper).Post(() =>
+            {
+                try { result.SetResult(read()); }
+                catch (Exception e) { result.SetException(e); }
+            });
+            return result.Task.Result;
+        }
+
+        public static void OnMain(Action act) => OnMain(() => { act(); return 0; });
+
+        public static void WaitUntil(Func<bool> condition, int seconds = 30)
+        {
+            var deadline = DateTime.Now.AddSeconds(seconds);
+            while (!OnMain(condition))
+            {
+                Assert.True(DateTime.Now < deadline, "timed out waiting for the screen");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Lets the main thread run everything posted so far, timers included.</summary>
+        public static void Settle(int milliseconds = 300)
+        {
+            Thread.Sleep(milliseconds);
+            OnMain(() => 0);
+        }
+
+        /// <summary>What the screen printed since the mark.</summary>
+        public static int Mark()
+        {
+            lock (Printed) return Printed.Length;
+        }
+
+        public static string PrintedSince(int mark)
+        {
+            lock (Printed) return Printed.ToString(mark, Printed.Length - mark);
+        }
+
+        /// <summary>Serves an RSS 2.0 file at the path, items given as (title, age).</summary>
+        public static string ServeFeed(string path, string channel, params (string Title, TimeSpan Age)[] items)
+        {
+            var xml = new StringBuilder($"<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>{channel}</title><description>{channel}</description>");
+            foreach (var (title, age) in items)
+                xml.Append($"<item><title>{title}</title><link>{FeedRoot}{path}/{Uri.EscapeDataString(title)}</link>")
+                   .Append($"<description>About {title}</description><pubDate>{(DateTime.UtcNow - age):R}</pubDate></item>");
+            Feeds[path] = xml.Append("</channel></rss>").ToString();
+            return FeedRoot + path;
+        }
+
+        static void Serve(HttpListener listener)
+        {
+            while (listener.IsListening)
+            {
+                var context = listener.GetContext();
+                var path = context.Request.Url.AbsolutePath.Trim('/');
+                Requests.AddOrUpdate(path, 1, (_, n) => n + 1);
+                if (Feeds.TryGetValue(path, out var body))
+                {
+                    var bytes = Encoding.UTF8.GetBytes(body);
+                    context.Response.ContentType = "application/rss+xml";
+                    context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.Close();
+            }
+        }
+
+        static int FreePort()
+        {
+            var socket = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            socket.Start();
+            int port = ((IPEndPoint)socket.LocalEndpoint).Port;
+            socket.Stop();
+            return port;
+        }
+
+        class Tee : TextWriter
+        {
+            readonly TextWriter _inner;
+            public Tee(TextWriter inner) => _inner = inner;
+            public override Encoding Encoding => _inner.Encoding;
+
+            public override void Write(char value)
+            {
+                lock (Printed) Printed.Append(value);
+                _inner.Write(value);
+            }
+
+            public override void Write(string value)
+            {
+                lock (Printed) Printed.Append(value);
+                _inner.Write(value);
+            }
+        }
+    }
+}
