@@ -18,13 +18,14 @@ namespace SeldeTra.Views
         {
             InitializeComponent();
 
-            // The stored categories come first. The four fixed entries are appended after them, so
+            // The stored categories come first. The five fixed entries are appended after them, so
             // they always end the menu.
             List<RssCateg> lCategs = RssDB.myDb.Table<RssCateg>().ToList();
             lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nFavoris, TitleAR = "مفضلة", TitleFR = "Favoris", TitleEN = "Favorites", Icon = "favorite.png" });
             lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nSources, TitleAR = "مصادر", TitleFR = "Sources", TitleEN = "Sources", Icon = "rss.png" });
             lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nShare, TitleAR = "شارك", TitleFR = "Partager", TitleEN = "Share", Icon = "share.png" });
             lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nAbout, TitleAR = "من نحن", TitleFR = "à Propos", TitleEN = "About", Icon = "about.png" });
+            lCategs.Add(new RssCateg { ID_Categ = RssDB.nCategories.nParams, TitleAR = "إعدادات", TitleFR = "Paramètres", TitleEN = "Settings", Icon = "settings.png" });
             ListViewMenu.ItemsSource = lCategs;
 
             ListViewMenu.ItemTapped += async (sender, e) =>
