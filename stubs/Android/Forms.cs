@@ -186,7 +186,8 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>
     /// After each message of the main thread, finds the pages shown (top modal or main page, the
     /// menu and detail of a master-detail page, the current page of a navigation or tabbed page),
-    /// sends Disappearing to those hidden and Appearing to those newly shown, and creates the
+    /// sends Disappearing to those hidden and Appearing to those newly shown (enabling them on the
+    /// platform, so that their dialogs are shown), and creates the
     /// registered renderer of each view of a page shown.
     /// </summary>
     static class Screen
@@ -214,6 +215,7 @@ namespace Xamarin.Forms.Platform.Android
             _shown = shown;
             foreach (var page in appeared)
             {
+                page.IsPlatformEnabled = true;
                 page.SendAppearing();
                 CreateRenderers(page);
             }

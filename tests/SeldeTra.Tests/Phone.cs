@@ -116,6 +116,38 @@ namespace SeldeTra.Tests
             lock (Printed) return Printed.ToString(mark, Printed.Length - mark);
         }
 
+        /// <summary>Taps the menu entry with this title and waits until its page is shown.</summary>
+        public static Page TapMenu(string title)
+        {
+            OnMain(() =>
+            {
+                var menu = ((MenuPage)Main.Master).FindByName<ListView>("ListViewMenu");
+                var items = menu.ItemsSource.Cast<SeldeTra.Models.RssCateg>().ToList();
+                menu.NotifyRowTapped(items.FindIndex(c => c.Title == title), null);
+            });
+            Settle();
+            return OnMain(() => ((NavigationPage)Main.Detail).RootPage);
+        }
+
+        public static void Click(Page page, string toolbarItem) =>
+            OnMain(() => ((IMenuItemController)page.ToolbarItems.Single(t => t.Text == toolbarItem || t.IconImageSource?.ToString().EndsWith(toolbarItem) == true)).Activate());
+
+        /// <summary>Sources, the add button, the address, Save: returns the stored link.</summary>
+        public static SeldeTra.Models.RssCategLinks AddSource(string address)
+        {
+            var sources = (TabbedPage)TapMenu("مصادر");
+            Click(OnMain(() => sources.Children[0]), "zoom_in.png");
+            WaitUntil(() => Main.Navigation.ModalStack.LastOrDefault() is AddRss);
+            OnMain(() =>
+            {
+                var addRss = (AddRss)Main.Navigation.ModalStack.Last();
+                addRss.FindByName<Entry>("dfRssUrl").Text = address;
+                addRss.FindByName<Button>("btnAddRSS").SendClicked();
+            });
+            WaitUntil(() => Main.Navigation.ModalStack.Count == 0);
+            return OnMain(() => SeldeTra.Models.RssDB.myDb.Table<SeldeTra.Models.RssCategLinks>().ToList().Last(l => l.UrlLinks == address));
+        }
+
         /// <summary>Serves an RSS 2.0 file at the path, items given as (title, age).</summary>
         public static string ServeFeed(string path, string channel, params (string Title, TimeSpan Age)[] items)
         {

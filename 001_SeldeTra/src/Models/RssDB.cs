@@ -482,7 +482,7 @@ namespace SeldeTra.Models
                 {
                     try
                     {
-                        contents = await client.GetStringAsync(rssURL);
+                        contents = await client.GetStringAsync(rssURL).ConfigureAwait(false);
                         if (contents == null) return null;
                     }
                     catch
