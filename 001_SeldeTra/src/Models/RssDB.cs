@@ -942,7 +942,8 @@ namespace SeldeTra.Models
             Notification,
             AutoLoad,
             CheckedVersion,
-            LocalNotification
+            LocalNotification,
+            DescriptionTextSize
         }
         /// <summary>
         /// The names match the strings handled by fnImgSizeToInt and fnTextSizeToInt.

@@ -135,11 +135,12 @@ namespace SeldeTra.Views
 
                 Application.Current.Resources["SizeMenu"] = _SizeText + 2;
 
-                RssDB.fnSetParamStr(nPrefrerences.ImageSize, vSizeImg.ToString());
+                // A saved ImageSize is kept; vSizeImg is only the default when nothing is stored.
+                RssDB.fnSetParamStr(nPrefrerences.ImageSize, RssDB.fnGetParamStr(nPrefrerences.ImageSize, vSizeImg.ToString()));
 
-                // The value saved here is the base plus 2, so the next call reads back a TextSize
-                // that is 2 larger than the one used now.
-                RssDB.fnSetParamInt(nPrefrerences.TextSize, _SizeText + 2);
+                // The article text starts 2 larger than the base; it is saved under its own key, so
+                // the TextSize name chosen in the settings stays.
+                RssDB.fnSetParamInt(nPrefrerences.DescriptionTextSize, _SizeText + 2);
 
                 // The package name prefix is swapped for "icon_", so an app whose package name
                 // does not carry that prefix gets its full package name plus ".png".

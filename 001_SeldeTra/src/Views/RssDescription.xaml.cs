@@ -42,7 +42,7 @@ namespace SeldeTra.Views
       base.OnAppearing();
       // Reapplied on every appearance so a size changed on another instance of this page carries
       // over.
-      labelDescription.FontSize = RssDB.fnGetParamInt( RssDB.nPrefrerences.TextSize, 0 );
+      labelDescription.FontSize = RssDB.fnGetParamInt( RssDB.nPrefrerences.DescriptionTextSize, 0 );
     }
 
     protected override void OnDisappearing()
@@ -89,8 +89,8 @@ namespace SeldeTra.Views
       labelDescription.FontSize += 4;
       // The stored size moves by the same 4 as the label, so both stay in step only while they
       // start equal.
-      var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.TextSize, 0);
-      RssDB.fnSetParamInt(RssDB.nPrefrerences.TextSize, value + 4);;
+      var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.DescriptionTextSize, 0);
+      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value + 4);;
     }
 
     private void pbSizeDOWN_Clicked(object sender, EventArgs e)
@@ -99,8 +99,8 @@ namespace SeldeTra.Views
         return;
 
       labelDescription.FontSize -= 4;
-      var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.TextSize, 0);
-      RssDB.fnSetParamInt(RssDB.nPrefrerences.TextSize, value - 4);;
+      var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.DescriptionTextSize, 0);
+      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value - 4);;
     }
 
     private void pbAddRemoveFAV_Clicked(object sender, EventArgs e)
