@@ -32,6 +32,10 @@ namespace SeldeTra.Tests
         public static bool AlertAnswer = true;
         public static string FeedRoot { get; private set; }
         static bool _launched;
+        static Thread _mainThread;
+
+        /// <summary>The page the app showed when it started.</summary>
+        public static Page FirstShown { get; private set; }
 
         /// <summary>Launches the app on first call.</summary>
         public static void Launch()
@@ -62,6 +66,11 @@ namespace SeldeTra.Tests
                 .Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Android.App.Application.Context.StartActivity(launcher);
             WaitUntil(() => Xamarin.Forms.Application.Current?.MainPage is MainPage);
+            FirstShown = OnMain(() =>
+            {
+                _mainThread = Thread.CurrentThread;
+                return ((NavigationPage)Main.Detail).RootPage;
+            });
         }
 
         public static MainPage Main => (MainPage)Xamarin.Forms.Application.Current.MainPage;
@@ -77,6 +86,7 @@ namespace SeldeTra.Tests
 
         public static T OnMain<T>(Func<T> read)
         {
+            if (Thread.CurrentThread == _mainThread) return read();
             var result = new TaskCompletionSource<T>();
             new Handler(Looper.MainLooper).Post(() =>
             {
@@ -147,6 +157,67 @@ namespace SeldeTra.Tests
             WaitUntil(() => Main.Navigation.ModalStack.Count == 0);
             return OnMain(() => SeldeTra.Models.RssDB.myDb.Table<SeldeTra.Models.RssCategLinks>().ToList().Last(l => l.UrlLinks == address));
         }
+
+        public static void Push(Page page)
+        {
+            OnMain(() => Main.Detail.Navigation.PushAsync(page));
+            Settle();
+        }
+
+        public static void Back()
+        {
+            OnMain(() => Main.Detail.Navigation.PopAsync());
+            Settle();
+        }
+
+        /// <summary>The element of a list row that a tap would reach, the row showing this item.</summary>
+        public static T InRow<T>(DataTemplate template, object item, Func<T, bool> pick) where T : Element
+        {
+            var content = template.CreateContent();
+            var row = content is ViewCell cell ? cell.View : (View)content;
+            row.BindingContext = item;
+            return new Element[] { row }.Concat(row.Descendants()).OfType<T>().First(pick);
+        }
+
+        /// <summary>The Sources tab of a category, pulled to refresh until it lists the link.</summary>
+        public static CategLinksPage SourcesTab(SeldeTra.Models.RssCategLinks link)
+        {
+            var sources = (TabbedPage)TapMenu("مصادر");
+            var tab = OnMain(() => sources.Children.Cast<CategLinksPage>().ElementAt((int)link.ID_Categ - 1));
+            OnMain(() => tab.FindByName<ListView>("listView_Links").SendRefreshing());
+            WaitUntil(() => Links(tab).Any(l => l.ID_Link == link.ID_Link));
+            return tab;
+        }
+
+        public static List<SeldeTra.Models.RssCategLinks> Links(CategLinksPage tab) =>
+            (tab.FindByName<ListView>("listView_Links").ItemsSource as IEnumerable<SeldeTra.Models.RssCategLinks>)?.ToList()
+            ?? new List<SeldeTra.Models.RssCategLinks>();
+
+        /// <summary>Flips the switch of the link's row on its Sources tab.</summary>
+        public static void SetEnabled(CategLinksPage tab, SeldeTra.Models.RssCategLinks link, bool enabled) => OnMain(() =>
+        {
+            var row = Links(tab).Single(l => l.ID_Link == link.ID_Link);
+            InRow<Switch>(tab.FindByName<ListView>("listView_Links").ItemTemplate, row, _ => true).IsToggled = enabled;
+        });
+
+        /// <summary>Taps the link on its Sources tab and waits for the carousel of its items.</summary>
+        public static RssListCarousel OpenSource(SeldeTra.Models.RssCategLinks link)
+        {
+            var tab = SourcesTab(link);
+            OnMain(() =>
+            {
+                var list = tab.FindByName<ListView>("listView_Links");
+                list.NotifyRowTapped(Links(tab).FindIndex(l => l.ID_Link == link.ID_Link), null);
+            });
+            WaitUntil(() => Top is RssListCarousel carousel && carousel.FindByName<ProgressBar>("myProgressBar").IsVisible == false);
+            return (RssListCarousel)Top;
+        }
+
+        public static List<SeldeTra.Models.RssItemsTitles> Items(ItemsView view) =>
+            OnMain(() => ((IEnumerable<SeldeTra.Models.RssItemsTitles>)view.ItemsSource).ToList());
+
+        public static List<SeldeTra.Models.RssItemsTitles> Items(ListView view) =>
+            OnMain(() => ((IEnumerable<SeldeTra.Models.RssItemsTitles>)view.ItemsSource).ToList());
 
         /// <summary>Serves an RSS 2.0 file at the path, items given as (title, age).</summary>
         public static string ServeFeed(string path, string channel, params (string Title, TimeSpan Age)[] items)

@@ -18,7 +18,7 @@ namespace SeldeTra.Tests
             Phone.Launch();
             var menu = Phone.OnMain(() => ((MenuPage)Phone.Main.Master).FindByName<ListView>("ListViewMenu")
                 .ItemsSource.Cast<RssCateg>().Select(c => c.Title).ToList());
-            var shown = Phone.OnMain(() => ((NavigationPage)Phone.Main.Detail).RootPage);
+            var shown = Phone.FirstShown;
 
             Assert.Equal(nEnumAPP.nMAR, RssDB.vAPPPays);
             Assert.Equal(new[] { "الرئيسية", "أخبار دولية", "رياضة", "تكنولوجيا", "صحة", "اقتصاد", "مفضلة", "مصادر", "شارك", "من نحن", "إعدادات" }, menu);

@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using SeldeTra.Models;
+using SeldeTra.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace SeldeTra.Tests
+{
+    public class AdsTests
+    {
+        [Fact]
+        public void Leaving_an_article_shows_the_interstitial_on_two_departures_of_three()
+        {
+            Phone.Launch();
+            var link = Phone.AddSource(Phone.ServeFeed("articles", "Articles feed", ("First article", TimeSpan.FromMinutes(30))));
+            var carousel = Phone.OpenSource(link);
+            var article = Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Single();
+
+            int counter = RssDB.iInterstetialShowing;
+            int mark = Phone.Mark();
+            for (int departure = 0; departure < 3; departure++)
+            {
+                Phone.OnMain(() => Phone.InRow<Button>(carousel.FindByName<CarouselView>("myCarousel").ItemTemplate, article, b => b.Text == "Source ...").SendClicked());
+                Phone.WaitUntil(() => Phone.Top is RssDescription);
+                Assert.Equal("First article", Phone.OnMain(() => Phone.Top.FindByName<Label>("labelTitle").Text));
+                Phone.Back();
+            }
+
+            int expected = Enumerable.Range(counter, 3).Count(k => k % 3 != 1);
+            var shown = Regex.Matches(Phone.PrintedSince(mark), @"\[ad interstitial\] YOUR_MAR_ADMOB_INTERSTITIAL_ID").Count;
+            Assert.Equal(2, expected);
+            Assert.Equal(expected, shown);
+        }
+
+        [Fact]
+        public void A_shown_banner_gets_its_size_and_the_edition_unit_and_a_hidden_one_makes_no_request()
+        {
+            Phone.Launch();
+            int mark = Phone.Mark();
+            var page = new ContentPage
+            {
+                Content = new StackLayout
+                {
+                    Children =
+                    {
+                        new AdBanner { Size = AdBanner.Sizes.MediumRectangle },
+                        new AdBanner { Size = AdBanner.Sizes.Leaderboard, IsVisible = false }
+                    }
+                }
+            };
+            Phone.OnMain(() => Phone.Main.Detail.Navigation.PushAsync(page));
+            Phone.Settle();
+            Phone.Back();
+
+            var printed = Phone.PrintedSince(mark);
+            Assert.Contains("[ad banner] YOUR_MAR_ADMOB_BANNER_ID MEDIUM_RECTANGLE 300x250", printed);
+            Assert.DoesNotContain("LEADERBOARD", printed);
+        }
+    }
+}
