@@ -40,9 +40,8 @@ namespace SeldeTra.Views
                 // never navigates. Every other entry, stored or fixed, goes to NavigateFromMenu.
                 if ((int)item.ID_Categ == (int)RssDB.nCategories.nShare)
                 {
-                    // The store link suffix is the vAPPPays enum name with every "n" removed, so
-                    // renaming that enum member changes the shared link.
-                    await Share.RequestAsync(new ShareTextRequest { Uri = "https://play.google.com/store/apps/details?id=com.akhbar.APP_INFO_" + RssDB.vAPPPays.ToString().Replace("n", ""), Title = "Share APP-Link." });
+                    // The store link names the installed package.
+                    await Share.RequestAsync(new ShareTextRequest { Uri = "https://play.google.com/store/apps/details?id=" + AppInfo.PackageName, Title = "Share APP-Link." });
                 }
                 else
                 {
