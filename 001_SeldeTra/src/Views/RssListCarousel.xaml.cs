@@ -43,7 +43,7 @@ namespace SeldeTra.Views
         private List<RssItemsTitles> GetDataSource(int iMaxNews = 20)
         {
             // Favoris is the field's default, so the feed constructor takes this branch; that
-            // feed's items are kept for five days and ordered by PubDate.
+            // feed's items are kept for five days, newest first.
             if (_nCateg == RssDB.nCategories.nFavoris)
             {
                 var table = RssDB.myDb.Table<RssItemsTitles>();
@@ -53,7 +53,7 @@ namespace SeldeTra.Views
                              select new { title, links }
                   ).Where(b => b.links.ID_Link == _IdLink)
                   .Where(b => b.title.PubDateTime >= DateTime.Now.AddDays(-5))
-                  .OrderByDescending(b => b.title.PubDate)
+                  .OrderByDescending(b => b.title.PubDateTime)
                   .Select(b => b.title);
                 return query.Take(iMaxNews).ToList();
             }

@@ -143,7 +143,7 @@ namespace SeldeTra.Views
                       links => links.ID_Link,
                       (title, links) => new { title, links })
                       .Where(b => b.links.ID_Link == _IdLink)
-                      .OrderByDescending(b => b.title.PubDate)
+                      .OrderByDescending(b => b.title.PubDateTime)
                       .Select(b => b.title).ToList();
 
 
