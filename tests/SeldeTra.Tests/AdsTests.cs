@@ -22,9 +22,8 @@ namespace SeldeTra.Tests
             int mark = Phone.Mark();
             for (int departure = 0; departure < 3; departure++)
             {
-                Phone.OnMain(() => Phone.InRow<Button>(carousel.FindByName<CarouselView>("myCarousel").ItemTemplate, article, b => b.Text == "Source ...").SendClicked());
-                Phone.WaitUntil(() => Phone.Top is RssDescription);
-                Assert.Equal("First article", Phone.OnMain(() => Phone.Top.FindByName<Label>("labelTitle").Text));
+                var page = Phone.OpenArticle(carousel, article);
+                Assert.Equal("First article", Phone.OnMain(() => page.FindByName<Label>("labelTitle").Text));
                 Phone.Back();
             }
 

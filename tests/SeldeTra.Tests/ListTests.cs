@@ -119,9 +119,7 @@ namespace SeldeTra.Tests
             var link = Phone.AddSource(Phone.ServeFeed("favorite", "Favorite feed", ("Favorite news", TimeSpan.FromHours(1))));
             var carousel = Phone.OpenSource(link);
             var article = Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Single();
-            Phone.OnMain(() => Phone.InRow<Button>(carousel.FindByName<CarouselView>("myCarousel").ItemTemplate, article, b => b.Text == "Source ...").SendClicked());
-            Phone.WaitUntil(() => Phone.Top is RssDescription);
-            Phone.Click(Phone.Top, "favorite.png");
+            Phone.Click(Phone.OpenArticle(carousel, article), "favorite.png");
             Phone.Back();
 
             var favorites = (RssListeFAV)Phone.TapMenu("مفضلة");

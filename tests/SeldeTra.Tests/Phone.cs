@@ -213,6 +213,14 @@ namespace SeldeTra.Tests
             return (RssListCarousel)Top;
         }
 
+        /// <summary>Taps "Source ..." on the carousel's item and waits for the article.</summary>
+        public static RssDescription OpenArticle(RssListCarousel carousel, SeldeTra.Models.RssItemsTitles item)
+        {
+            OnMain(() => InRow<Button>(carousel.FindByName<CarouselView>("myCarousel").ItemTemplate, item, b => b.Text == "Source ...").SendClicked());
+            WaitUntil(() => Top is RssDescription);
+            return (RssDescription)Top;
+        }
+
         public static List<SeldeTra.Models.RssItemsTitles> Items(ItemsView view) =>
             OnMain(() => ((IEnumerable<SeldeTra.Models.RssItemsTitles>)view.ItemsSource).ToList());
 

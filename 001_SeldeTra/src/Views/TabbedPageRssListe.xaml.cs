@@ -25,6 +25,9 @@ namespace SeldeTra.Views
                 // RssListe takes the title before the ID, the reverse of CategLinksPage.
                 Children.Add(new RssListe(vRss[i].Title, vRss[i].ID_Categ, null));
             }          
+
+            // Once a session, the News tabs offer the store's newer version.
+            VerifyLasVersion();
         }
 
 
