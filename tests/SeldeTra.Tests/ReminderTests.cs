@@ -19,12 +19,13 @@ namespace SeldeTra.Tests
         public void The_reminder_refreshes_the_store_and_notifies_the_newest_title_at_the_set_hours()
         {
             Phone.Launch();
-            var address = Phone.ServeFeed("reminder", "Reminder feed", ("Fresh reminder news", TimeSpan.FromMinutes(1)), ("Older reminder news", TimeSpan.FromHours(2)));
+            var address = Phone.ServeFeed("reminder", "Reminder feed",
+                ("Recent reminder news", TimeSpan.FromMinutes(3)), ("Fresh reminder news", TimeSpan.FromMinutes(1)), ("Older reminder news", TimeSpan.FromHours(2)));
             var link = Phone.AddSource(address);
 
             // The first alarm refreshes every category in the background, which stores the items.
             Schedule(3, 1);
-            Phone.WaitUntil(() => RssDB.myDb.Table<RssItemsTitles>().Count(t => t.ID_Link == link.ID_Link) == 2);
+            Phone.WaitUntil(() => RssDB.myDb.Table<RssItemsTitles>().Count(t => t.ID_Link == link.ID_Link) == 3);
             Phone.WaitUntil(() => !RssDB.bIsBusy);
             Phone.Settle(1000);
 

@@ -236,9 +236,9 @@ namespace SeldeTra.Models
                                  && (title.PubDateTime >= DateTime.Now.AddMinutes(-5))
                                select new { title, links };
 
-                // When no item is newer than five minutes, indexing the empty list throws, and the
-                // catch turns that into a null result.
-                return sqlQuery.Select(b => b.title).Take(1).ToList()[0];
+                // The newest item is taken. When no item is newer than five minutes, indexing the
+                // empty list throws, and the catch turns that into a null result.
+                return sqlQuery.OrderByDescending(b => b.title.PubDateTime).Select(b => b.title).Take(1).ToList()[0];
             }
             catch
             {
