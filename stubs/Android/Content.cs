@@ -7,7 +7,7 @@ using Android.OS;
 namespace Android.Content
 {
     [Flags]
-    public enum ActivityFlags { NewTask = 0x10000000, ClearTask = 0x8000, ClearTop = 0x4000000 }
+    public enum ActivityFlags { NewTask = 0x10000000, ClearTask = 0x8000 }
 
     public class Intent
     {
@@ -64,7 +64,7 @@ namespace Android.Content
 namespace Android.Content.PM
 {
     [Flags]
-    public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400, SmallestScreenSize = 0x800, UiMode = 0x200, ScreenLayout = 0x100 }
+    public enum ConfigChanges { Orientation = 0x80, ScreenSize = 0x400, SmallestScreenSize = 0x800 }
 }
 
 namespace Android.App
@@ -79,7 +79,6 @@ namespace Android.App
     public class Activity : Context
     {
         public Intent Intent { get; set; }
-        public bool IsFinishing { get; private set; }
 
         internal void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
 
@@ -87,7 +86,9 @@ namespace Android.App
         {
         }
 
-        public virtual void Finish() => IsFinishing = true;
+        public virtual void Finish()
+        {
+        }
 
         public void OverridePendingTransition(int enterAnim, int exitAnim)
         {
@@ -97,8 +98,6 @@ namespace Android.App
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
     {
-        public string Label { get; set; }
-        public string Icon { get; set; }
         public string Theme { get; set; }
         public bool MainLauncher { get; set; }
         public bool NoHistory { get; set; }
@@ -110,7 +109,6 @@ namespace Android.App
     {
         public string Label { get; set; }
         public bool Enabled { get; set; }
-        public bool Exported { get; set; }
     }
 }
 

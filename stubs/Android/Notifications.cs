@@ -30,7 +30,7 @@ namespace Android.Net
 
 namespace Android.Media
 {
-    public enum RingtoneType { Ringtone = 1, Notification = 2, Alarm = 4 }
+    public enum RingtoneType { Notification = 2 }
 
     public static class RingtoneManager
     {
@@ -42,11 +42,11 @@ namespace Android.Media
 namespace Android.App
 {
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
+    public enum PendingIntentFlags { Immutable = 0x4000000 }
 
-    public enum NotificationPriority { Min = -2, Low = -1, Default = 0, High = 1, Max = 2 }
+    public enum NotificationPriority { Default = 0, High = 1 }
 
-    public enum AlarmType { RtcWakeup = 0, Rtc = 1 }
+    public enum AlarmType { RtcWakeup = 0 }
 
     public class Notification
     {

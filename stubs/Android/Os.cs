@@ -68,12 +68,5 @@ namespace Android.OS
             _looper.Post(action);
             return true;
         }
-
-        public bool PostDelayed(Action action, long delayMillis)
-        {
-            Timer timer = null;
-            timer = new Timer(_ => { timer.Dispose(); _looper.Post(action); }, null, Math.Max(0, delayMillis), Timeout.Infinite);
-            return true;
-        }
     }
 }

@@ -83,7 +83,7 @@ namespace Xamarin.Essentials
         public static string Get(string key, string defaultValue) => Read(key, defaultValue, v => v);
     }
 
-    public enum NetworkAccess { Unknown, None, Local, ConstrainedInternet, Internet }
+    public enum NetworkAccess { Unknown, None, Internet }
 
     /// <summary>Internet while a network interface other than loopback is up.</summary>
     public static class Connectivity
@@ -96,7 +96,6 @@ namespace Xamarin.Essentials
     public class ShareTextRequest
     {
         public string Title { get; set; }
-        public string Text { get; set; }
         public string Uri { get; set; }
     }
 
@@ -105,13 +104,13 @@ namespace Xamarin.Essentials
     {
         public static Task RequestAsync(ShareTextRequest request)
         {
-            Console.WriteLine($"[share] {request.Title}: {request.Text ?? request.Uri}");
+            Console.WriteLine($"[share] {request.Title}: {request.Uri}");
             return Task.CompletedTask;
         }
     }
 
-    public enum BrowserLaunchMode { SystemPreferred, External }
-    public enum BrowserTitleMode { Default, Show, Hide }
+    public enum BrowserLaunchMode { SystemPreferred }
+    public enum BrowserTitleMode { Default, Show }
 
     public class BrowserLaunchOptions
     {

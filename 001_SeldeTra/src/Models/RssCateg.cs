@@ -17,18 +17,7 @@ namespace SeldeTra.Models
         [Ignore]
         public string Title
         {
-            get
-            {
-                switch (RssDB.vAPPLang)
-                {
-                    case RssDB.nEnumLANG.nFr:
-                        return TitleFR;
-                    case RssDB.nEnumLANG.nEn:
-                        return TitleEN;
-                    default:
-                        return TitleAR;
-                }
-            }
+            get { return RssTranslate.fnTranslate(TitleAR, TitleFR, TitleEN); }
         }
     }
 }

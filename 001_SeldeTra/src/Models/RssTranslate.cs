@@ -5,7 +5,10 @@ namespace SeldeTra.Models
     /// </summary>
     public class RssTranslate
     {
-        private static string fnTranslate(string sAR, string sFR, string sEN)
+        /// <summary>
+        /// The text of the app's language; Arabic unless French or English.
+        /// </summary>
+        internal static string fnTranslate(string sAR, string sFR, string sEN)
         {
             switch (RssDB.vAPPLang)
             {
