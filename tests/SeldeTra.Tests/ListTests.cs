@@ -34,13 +34,13 @@ namespace SeldeTra.Tests
             foreach (var seeded in Phone.OnMain(() => Phone.Links(tab)).Where(l => !l.UrlLinks.StartsWith(Phone.FeedRoot)))
                 Phone.SetEnabled(tab, seeded, false);
 
-            var news = RefreshedNews(list => TitlesOf(list, link).Length > 0);
+            var news = RefreshedNews(list => TitlesOf(list, link).Length == 2);
             Assert.Equal(new[] { "Newest news", "Middle news" }, TitlesOf(news, link));
             var dates = Phone.Items(news.FindByName<ListView>("listView")).Select(t => t.PubDateTime).ToList();
             Assert.Equal(dates.OrderByDescending(d => d), dates);
 
             Phone.ServeFeed("news", "News feed", ("Replacing news", TimeSpan.FromMinutes(10)));
-            news = RefreshedNews(list => TitlesOf(list, link).Contains("Replacing news"));
+            news = RefreshedNews(list => TitlesOf(list, link).Length == 1);
             Assert.Equal(new[] { "Replacing news" }, TitlesOf(news, link));
         }
 
