@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using SeldeTra.Models;
 using SeldeTra.Notifications;
+using SeldeTra.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -44,18 +45,25 @@ namespace SeldeTra.Tests
         }
 
         [Fact]
-        public void A_cancelled_reminder_does_not_fire()
+        public void A_cancelled_reminder_does_not_fire_nor_one_the_settings_switch_turned_off()
         {
             Phone.Launch();
             var address = Phone.ServeFeed("cancelled", "Cancelled feed", ("Cancelled news", TimeSpan.FromHours(1)));
             Phone.AddSource(address);
+            var settings = (ParamsPage)Phone.TapMenu("إعدادات");
             Phone.WaitUntil(() => !RssDB.bIsBusy);
             int fetched = Fetches("cancelled");
 
             Schedule(4, 1);
             Phone.OnMain(() => DependencyService.Get<ILocalNotificationService>().Cancel(4));
-            Phone.Settle(2500);
+            Schedule(0, 1);
+            Phone.OnMain(() => settings.FindByName<Switch>("cbNotifications").IsToggled = true);
+            Assert.True(Preferences.Get("LocalNotification", false));
+            Phone.OnMain(() => settings.FindByName<Switch>("cbNotifications").IsToggled = false);
+            // A fired alarm's refresh reaches News within seconds, slowed only by failing name lookups.
+            Phone.Settle(20000);
 
+            Assert.False(Preferences.Get("LocalNotification", true));
             Assert.Equal(fetched, Fetches("cancelled"));
         }
     }
