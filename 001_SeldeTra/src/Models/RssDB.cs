@@ -329,9 +329,10 @@ namespace SeldeTra.Models
                     return;
                 }
 
-                // This blocks on the download. A failed download yields null, the next steps then
-                // throw, and the catch leaves the existing items untouched.
+                // This blocks on the download. A failed download yields null, and the refresh
+                // stops here, leaving the existing items untouched.
                 XmlDocument rssXmlDoc = GetXmlCOntent(rssURL).Result;
+                if (rssXmlDoc == null) return;
                 DateTime DtUpdate = fnGetChannelDtBuild(rssXmlDoc);
                 // Skip the refresh when the channel's build date matches the one stored at the
                 // last refresh. A channel with no readable date reports DateTime.MinValue, so such
