@@ -84,6 +84,20 @@ namespace SeldeTra.Tests
         }
 
         [Fact]
+        public void A_source_that_cannot_be_read_keeps_its_stored_items()
+        {
+            Phone.Launch();
+            var link = Phone.AddSource(Phone.ServeFeed("gone", "Gone feed", ("Kept news", TimeSpan.FromHours(1))));
+            Phone.OpenSource(link);
+            Phone.Back();
+
+            Phone.Feeds.TryRemove("gone", out _);
+            var carousel = Phone.OpenSource(link);
+            Assert.Equal(new[] { "Kept news" }, Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Select(t => t.Title));
+            Phone.Back();
+        }
+
+        [Fact]
         public void Adding_a_source_reads_its_title_stores_it_in_news_and_warns_of_a_bad_address()
         {
             Phone.Launch();
