@@ -44,22 +44,21 @@ namespace Xamarin.Essentials
     public static class Preferences
     {
         static readonly object Gate = new object();
+        static Dictionary<string, (string Type, string Value)> _all;
         static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "preferences.xml");
 
-        static Dictionary<string, (string Type, string Value)> Load()
-        {
-            if (!File.Exists(FilePath)) return new Dictionary<string, (string, string)>();
-            return XDocument.Load(FilePath).Root.Elements("pref").ToDictionary(
-                e => (string)e.Attribute("key"), e => ((string)e.Attribute("type"), e.Value));
-        }
+        /// <summary>The stored settings, read from the file once.</summary>
+        static Dictionary<string, (string Type, string Value)> All => _all ?? (_all = !File.Exists(FilePath)
+            ? new Dictionary<string, (string, string)>()
+            : XDocument.Load(FilePath).Root.Elements("pref").ToDictionary(
+                e => (string)e.Attribute("key"), e => ((string)e.Attribute("type"), e.Value)));
 
         static void Store(string key, string type, string value)
         {
             lock (Gate)
             {
-                var all = Load();
-                all[key] = (type, value);
-                new XDocument(new XElement("prefs", all.Select(p => new XElement("pref",
+                All[key] = (type, value);
+                new XDocument(new XElement("prefs", All.Select(p => new XElement("pref",
                     new XAttribute("key", p.Key), new XAttribute("type", p.Value.Type), p.Value.Value)))).Save(FilePath);
             }
         }
@@ -68,7 +67,7 @@ namespace Xamarin.Essentials
         {
             lock (Gate)
             {
-                if (!Load().TryGetValue(key, out var entry)) return defaultValue;
+                if (!All.TryGetValue(key, out var entry)) return defaultValue;
                 if (entry.Type != typeof(T).Name)
                     throw new InvalidCastException($"Preference '{key}' is a {entry.Type}, not a {typeof(T).Name}.");
                 return parse(entry.Value);
