@@ -14,9 +14,7 @@ namespace SeldeTra.Tests
         public void Leaving_an_article_shows_the_interstitial_on_two_departures_of_three()
         {
             Phone.Launch();
-            var link = Phone.AddSource(Phone.ServeFeed("articles", "Articles feed", ("First article", TimeSpan.FromMinutes(30))));
-            var carousel = Phone.OpenSource(link);
-            var article = Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Single();
+            var (carousel, article) = Phone.ServedArticle("articles", "First article");
 
             int counter = RssDB.iInterstetialShowing;
             int mark = Phone.Mark();

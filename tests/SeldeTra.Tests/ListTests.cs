@@ -130,9 +130,7 @@ namespace SeldeTra.Tests
         public void An_article_added_to_favorites_shows_in_favorites_with_its_share_button()
         {
             Phone.Launch();
-            var link = Phone.AddSource(Phone.ServeFeed("favorite", "Favorite feed", ("Favorite news", TimeSpan.FromHours(1))));
-            var carousel = Phone.OpenSource(link);
-            var article = Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Single();
+            var (carousel, article) = Phone.ServedArticle("favorite", "Favorite news");
             Phone.Click(Phone.OpenArticle(carousel, article), "favorite.png");
             Phone.Back();
 

@@ -36,9 +36,7 @@ namespace SeldeTra.Tests
         public void The_article_page_shows_the_text_shares_opens_and_keeps_its_text_size()
         {
             Phone.Launch();
-            var link = Phone.AddSource(Phone.ServeFeed("article", "Article feed", ("Read news", TimeSpan.FromHours(1))));
-            var carousel = Phone.OpenSource(link);
-            var item = Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Single();
+            var (carousel, item) = Phone.ServedArticle("article", "Read news");
             var article = Phone.OpenArticle(carousel, item);
             var text = Phone.OnMain(() => article.FindByName<Label>("labelDescription"));
 

@@ -213,6 +213,13 @@ namespace SeldeTra.Tests
             return (RssListCarousel)Top;
         }
 
+        /// <summary>Serves a feed of one article, adds it as a source and opens its carousel.</summary>
+        public static (RssListCarousel Carousel, SeldeTra.Models.RssItemsTitles Item) ServedArticle(string path, string title)
+        {
+            var carousel = OpenSource(AddSource(ServeFeed(path, path + " feed", (title, TimeSpan.FromHours(1)))));
+            return (carousel, Items(carousel.FindByName<CarouselView>("myCarousel")).Single());
+        }
+
         /// <summary>Taps "Source ..." on the carousel's item and waits for the article.</summary>
         public static RssDescription OpenArticle(RssListCarousel carousel, SeldeTra.Models.RssItemsTitles item)
         {
