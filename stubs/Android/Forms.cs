@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.IsolatedStorage;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
@@ -67,6 +66,26 @@ namespace Xamarin.Forms
             }
         }
 
+        /// <summary>The app's own store, where Forms keeps its image cache: a folder of the app's data folder.</summary>
+        class AppStorageFile : IIsolatedStorageFile
+        {
+            static string FullPath(string path) =>
+                Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "isolated-storage", path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(FullPath(path)));
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(FullPath(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(FullPath(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) =>
+                Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(FullPath(path))));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
+                Task.FromResult<Stream>(new FileStream(FullPath(path), mode, access));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+                Task.FromResult<Stream>(new FileStream(FullPath(path), mode, access, share));
+        }
+
         class AndroidPlatformServices : IPlatformServices
         {
             public bool IsInvokeRequired => !Looper.MainLooper.IsCurrentThread;
@@ -114,7 +133,7 @@ namespace Xamarin.Forms
                     return new MemoryStream(await client.GetByteArrayAsync(uri));
             }
 
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AppStorageFile();
             public void OpenUriAction(Uri uri) => Console.WriteLine("[browser] " + uri);
             public void QuitApplication() => Environment.Exit(0);
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest();

@@ -10,11 +10,15 @@ namespace SeldeTra.Tests
 {
     public class ListTests
     {
-        /// <summary>The News list, refreshed with its toolbar button, once it has loaded.</summary>
+        /// <summary>
+        /// The News list, refreshed with its toolbar button once its first load is over (two loads
+        /// at once would store the items twice), then loaded again.
+        /// </summary>
         static RssListe RefreshedNews(Func<RssListe, bool> loaded)
         {
             var tabs = (TabbedPage)Phone.TapMenu("الرئيسية");
             var news = (RssListe)Phone.OnMain(() => tabs.CurrentPage);
+            Phone.WaitUntil(() => news.FindByName<ProgressBar>("myProgressBar").IsVisible == false);
             Phone.Click(news, "تحديث");
             Phone.WaitUntil(() => news.FindByName<ProgressBar>("myProgressBar").IsVisible == false && loaded(news));
             return news;
@@ -27,8 +31,12 @@ namespace SeldeTra.Tests
         public void A_category_list_shows_its_links_items_newest_first_within_its_window_and_refresh_replaces_them()
         {
             Phone.Launch();
-            var link = Phone.AddSource(Phone.ServeFeed("news", "News feed",
-                ("Middle news", TimeSpan.FromHours(5)), ("Newest news", TimeSpan.FromMinutes(20)), ("Old news", TimeSpan.FromDays(3))));
+            Phone.ServeFeed("news", "News feed",
+                ("Middle news", TimeSpan.FromHours(5)), ("Newest news", TimeSpan.FromMinutes(20)), ("Old news", TimeSpan.FromDays(3)));
+            // The newest item carries an image, as nearly every item of a real feed does.
+            string image = Phone.FeedRoot + "news/rain.jpg";
+            Phone.Feeds["news"] = Phone.Feeds["news"].Replace("<title>Newest news</title>", $"<title>Newest news</title><media:content url=\"{image}\"/>");
+            var link = Phone.AddSource(Phone.FeedRoot + "news");
             // Only the first enabled links load while the list is empty, so the seeded ones are switched off.
             var tab = Phone.SourcesTab(link);
             foreach (var seeded in Phone.OnMain(() => Phone.Links(tab)).Where(l => !l.UrlLinks.StartsWith(Phone.FeedRoot)))
@@ -38,6 +46,13 @@ namespace SeldeTra.Tests
             Assert.Equal(new[] { "Newest news", "Middle news" }, TitlesOf(news, link));
             var dates = Phone.Items(news.FindByName<ListView>("listView")).Select(t => t.PubDateTime).ToList();
             Assert.Equal(dates.OrderByDescending(d => d), dates);
+
+            var rows = news.FindByName<ListView>("listView");
+            Phone.OnMain(() => rows.NotifyRowTapped(Phone.Items(rows).FindIndex(t => t.Title == "Newest news"), null));
+            Phone.WaitUntil(() => Phone.Top is RssDescription);
+            var picture = Phone.OnMain(() => Phone.Top.FindByName<CardView.CardView>("cardViewDESC").Descendants().OfType<Image>().Single().Source);
+            Assert.Equal(image, Assert.IsType<UriImageSource>(picture).Uri.AbsoluteUri);
+            Phone.Back();
 
             Phone.ServeFeed("news", "News feed", ("Replacing news", TimeSpan.FromMinutes(10)));
             news = RefreshedNews(list => TitlesOf(list, link).Length == 1);

@@ -237,7 +237,7 @@ namespace SeldeTra.Tests
         /// <summary>Serves an RSS 2.0 file at the path, items given as (title, age).</summary>
         public static string ServeFeed(string path, string channel, params (string Title, TimeSpan Age)[] items)
         {
-            var xml = new StringBuilder($"<?xml version=\"1.0\"?><rss version=\"2.0\"><channel><title>{channel}</title><description>{channel}</description>");
+            var xml = new StringBuilder($"<?xml version=\"1.0\"?><rss version=\"2.0\" xmlns:media=\"http://search.yahoo.com/mrss/\"><channel><title>{channel}</title><description>{channel}</description>");
             foreach (var (title, age) in items)
                 xml.Append($"<item><title>{title}</title><link>{FeedRoot}{path}/{Uri.EscapeDataString(title)}</link>")
                    .Append($"<description>About {title}</description><pubDate>{(DateTime.UtcNow - age):R}</pubDate></item>");
