@@ -111,16 +111,15 @@ namespace SeldeTra.Tests
             Phone.Back();
 
             var scrolling = Phone.OnMain(() => new RssListInfinitScrolling());
-            var model = (MainViewModel)scrolling.BindingContext;
+            var list = Phone.OnMain(() => scrolling.Descendants().OfType<ListView>().Single());
             Assert.Equal(Phone.OnMain(() => RssDB.myDb.Table<RssItemsTitles>().OrderByDescending(t => t.PubDateTime).Take(20).Select(t => t.Title).ToList()),
-                model.Items.Select(t => t.Title));
-            Assert.False(model.IsBusy);
+                Phone.OnMain(() => list.ItemsSource.Cast<object>().Select(item => Phone.InRow<Label>(list.ItemTemplate, item, _ => true).Text).ToList()));
 
             var titles = Phone.OnMain(() => new Titles("http://127.0.0.1/feed", "Feed title"));
             Assert.Equal("Feed title", Phone.OnMain(() => titles.FindByName<Label>("lbRssTitle").Text));
             var web = Phone.OnMain(() => new RssWebview("Web", "http://127.0.0.1/page"));
             Assert.Equal("http://127.0.0.1/page", Phone.OnMain(() => ((UrlWebViewSource)web.FindByName<WebView>("myWebView").Source).Url));
-            Phone.OnMain(() => new CategPage());
+            Assert.Equal("Welcome to Xamarin.Forms!", Phone.OnMain(() => new CategPage().Descendants().OfType<Label>().Single().Text));
 
             int mark = Phone.Mark();
             Phone.Push(Phone.OnMain(() => new TestAdmob()));

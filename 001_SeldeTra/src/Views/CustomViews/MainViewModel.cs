@@ -8,38 +8,38 @@ using Xamarin.Forms.Extended;
 namespace SeldeTra.Views.CustomViews
 {
     /// <summary>
-    /// The stored titles, newest first, a page at a time as the list reaches its end.
+    /// The stored titles' text, newest first, a page at a time as the list reaches its end.
     /// </summary>
     public class MainViewModel : INotifyPropertyChanged
     {
-        const int PageSize = 20;
-        bool _isBusy;
+        const int iPageSize = 20;
+        bool _bIsBusy;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public InfiniteScrollCollection<RssItemsTitles> Items { get; }
+        public InfiniteScrollCollection<string> Items { get; }
 
         public bool IsBusy
         {
-            get { return _isBusy; }
+            get { return _bIsBusy; }
             set
             {
-                _isBusy = value;
+                _bIsBusy = value;
                 PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsBusy)));
             }
         }
 
         public MainViewModel()
         {
-            Items = new InfiniteScrollCollection<RssItemsTitles>
+            Items = new InfiniteScrollCollection<string>
             {
                 OnLoadMore = () =>
                 {
                     IsBusy = true;
-                    List<RssItemsTitles> page = RssDB.myDb.Table<RssItemsTitles>().OrderByDescending(t => t.PubDateTime)
-                        .Skip(Items.Count).Take(PageSize).ToList();
+                    List<string> vTitles = RssDB.myDb.Table<RssItemsTitles>().OrderByDescending(t => t.PubDateTime)
+                        .Skip(Items.Count).Take(iPageSize).Select(t => t.Title).ToList();
                     IsBusy = false;
-                    return Task.FromResult<IEnumerable<RssItemsTitles>>(page);
+                    return Task.FromResult<IEnumerable<string>>(vTitles);
                 },
                 OnCanLoadMore = () => Items.Count < RssDB.myDb.Table<RssItemsTitles>().Count()
             };
