@@ -16,7 +16,6 @@ namespace SeldeTra.Tests
             Phone.Launch();
             var (carousel, article) = Phone.ServedArticle("articles", "First article");
 
-            int counter = RssDB.iInterstetialShowing;
             int mark = Phone.Mark();
             for (int departure = 0; departure < 3; departure++)
             {
@@ -25,10 +24,8 @@ namespace SeldeTra.Tests
                 Phone.Back();
             }
 
-            int expected = Enumerable.Range(counter, 3).Count(k => k % 3 != 1);
             var shown = Regex.Matches(Phone.PrintedSince(mark), @"\[ad interstitial\] YOUR_MAR_ADMOB_INTERSTITIAL_ID").Count;
-            Assert.Equal(2, expected);
-            Assert.Equal(expected, shown);
+            Assert.Equal(2, shown);
         }
 
         [Fact]

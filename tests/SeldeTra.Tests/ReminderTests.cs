@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading;
 using SeldeTra.Models;
 using SeldeTra.Notifications;
 using SeldeTra.Views;
@@ -16,32 +17,48 @@ namespace SeldeTra.Tests
         static void Schedule(int id, int seconds) => Phone.OnMain(() =>
             DependencyService.Get<ILocalNotificationService>().LocalNotification("Local Notification", "test", id, DateTime.Now.AddSeconds(seconds)));
 
+        /// <summary>Moves the process to the time zone, as the phone's settings would.</summary>
+        static void SetTimeZone(string zone)
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
+
         [Fact]
         public void The_reminder_refreshes_the_store_and_notifies_the_newest_title_at_the_set_hours()
         {
             Phone.Launch();
-            var address = Phone.ServeFeed("reminder", "Reminder feed",
-                ("Recent reminder news", TimeSpan.FromMinutes(3)), ("Fresh reminder news", TimeSpan.FromMinutes(1)), ("Older reminder news", TimeSpan.FromHours(2)));
-            var link = Phone.AddSource(address);
+            // The receiver notifies at 8, 12, 14 or 20 h local time, so the test moves east of UTC
+            // to the nearest of those hours (Etc/GMT-N is N hours east), at least two minutes before
+            // it ends; items stored before then look older there, never newer.
+            while (DateTime.UtcNow.Minute >= 58) Thread.Sleep(1000);
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            int east = new[] { 8, 12, 14, 20 }.Min(hour => (hour - DateTime.UtcNow.Hour + 24) % 24);
+            SetTimeZone("Etc/GMT-" + east);
+            try
+            {
+                var address = Phone.ServeFeed("reminder", "Reminder feed",
+                    ("Recent reminder news", TimeSpan.FromMinutes(3)), ("Fresh reminder news", TimeSpan.FromMinutes(1)), ("Older reminder news", TimeSpan.FromHours(2)));
+                var link = Phone.AddSource(address);
 
-            // The first alarm refreshes every category in the background, which stores the items.
-            Schedule(3, 1);
-            Phone.WaitUntil(() => RssDB.myDb.Table<RssItemsTitles>().Count(t => t.ID_Link == link.ID_Link) == 3);
-            Phone.WaitUntil(() => !RssDB.bIsBusy);
-            Phone.Settle(1000);
+                // The first alarm refreshes every category in the background, which stores the items.
+                Schedule(3, 1);
+                Phone.WaitUntil(() => RssDB.myDb.Table<RssItemsTitles>().Count(t => t.ID_Link == link.ID_Link) == 3);
+                Phone.WaitUntil(() => !RssDB.bIsBusy);
+                Phone.Settle(1000);
 
-            int fetched = Fetches("reminder");
-            int mark = Phone.Mark();
-            Schedule(3, 1);
-            Phone.WaitUntil(() => Fetches("reminder") > fetched);
-            Phone.Settle();
+                int fetched = Fetches("reminder");
+                int mark = Phone.Mark();
+                Schedule(3, 1);
+                Phone.WaitUntil(() => Fetches("reminder") > fetched);
+                Phone.Settle();
 
-            bool notifyingHour = new[] { 8, 12, 14, 20 }.Contains(DateTime.Now.Hour);
-            var notification = $"[notification] {AppInfo.Name}: Fresh reminder news";
-            if (notifyingHour)
-                Assert.Contains(notification, Phone.PrintedSince(mark));
-            else
-                Assert.DoesNotContain("[notification]", Phone.PrintedSince(mark));
+                Assert.Contains($"[notification] {AppInfo.Name}: Fresh reminder news", Phone.PrintedSince(mark));
+            }
+            finally
+            {
+                SetTimeZone(zone);
+            }
         }
 
         [Fact]
