@@ -16,46 +16,52 @@ namespace SeldeTra.Feed
 
         public List<string> getListFeedNEWS()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://www.aljazeera.net/rss",
              "https://arabic.rt.com/rss/"
             };
+            return feedssLinks;
         }
 
         public List<string> getListFeedINTER()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://feeds.bbci.co.uk/arabic/rss.xml",
              "https://www.france24.com/ar/rss"
             };
+            return feedssLinks;
         }
 
         public List<string> getListFeedECO()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://www.skynewsarabia.com/rss/business"
             };
+            return feedssLinks;
         }
 
         public List<string> getListFeedSPORT()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://www.kooora.com/rss.aspx"
             };
+            return feedssLinks;
         }
 
         public List<string> getListFeedTECHNO()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://www.aitnews.com/feed/"
             };
+            return feedssLinks;
         }
 
         public List<string> getListFeedSANTE()
         {
-            return new List<string> {
+            List<string> feedssLinks = new List<string> {
              "https://www.webteb.com/rss"
             };
+            return feedssLinks;
         }
     }
 }
