@@ -110,6 +110,19 @@ namespace SeldeTra.Tests
             var carousel = Phone.OpenSource(link);
             Assert.Equal(new[] { "Kept news" }, Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Select(t => t.Title));
             Phone.Back();
+
+            // A video channel and a news search that can't be downloaded keep theirs too.
+            var video = Phone.OnMain(() => RssDB.myDb.Table<RssCategLinks>().ToList().First(l => l.UrlLinks.StartsWith("https://www.youtube.com/feeds/")));
+            var search = new RssCategLinks(RssDB.nCategories.nNews, "https://news.google.com/rss/search?q=maroc", "Google News", false);
+            Phone.OnMain(() => RssDB.myDb.Insert(search));
+            foreach (var kept in new[] { video, search })
+            {
+                Phone.OnMain(() => RssDB.myDb.Insert(new RssItemsTitles { ID_Link = kept.ID_Link, ID_Categ = kept.ID_Categ, Title = "Kept " + kept.RssSource, PubDateTime = DateTime.Now.AddHours(-1) }));
+                carousel = Phone.OpenSource(kept);
+                Assert.Equal(new[] { "Kept " + kept.RssSource }, Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Select(t => t.Title));
+                Phone.Back();
+            }
+            Phone.OnMain(() => RssDB.myDb.Delete(search));
         }
 
         [Fact]

@@ -88,9 +88,9 @@ namespace SeldeTra.Models
         {
             try
             {
-                // The reminder is set one hour from now and truncated to the minute. The date part
-                // comes from today's date, while the time comes from the shifted clock.
-                string CurentDate = DateTime.Now.Date.Month.ToString("00") + "-" + DateTime.Now.Date.Day.ToString("00") + "-" + DateTime.Now.Date.Year.ToString();
+                // The reminder is set one hour from now and truncated to the minute; the date and
+                // the time both come from the shifted clock.
+                string CurentDate = DateTime.Now.AddHours(1).Date.Month.ToString("00") + "-" + DateTime.Now.AddHours(1).Date.Day.ToString("00") + "-" + DateTime.Now.AddHours(1).Date.Year.ToString();
                 string hours = Convert.ToDateTime(DateTime.Now.AddHours(1).ToString()).ToString("HH:mm");
                 string hh = CurentDate + " " + hours;
                 DateTime vSchedule = DateTime.ParseExact(hh, "MM-dd-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
@@ -306,9 +306,11 @@ namespace SeldeTra.Models
         }
         public static void ParseRSS2(string rssURL)
         {
-            System.Xml.XmlReader reader = System.Xml.XmlReader.Create(rssURL);
-            SyndicationFeed feed = SyndicationFeed.Load(reader);
-            reader.Close();
+            using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(rssURL))
+            {
+                SyndicationFeed feed = SyndicationFeed.Load(reader);
+                reader.Close();
+            }
         }
         private static void _fnRefreshRssTitles(int ID_Link, string rssURL, nCategories ID_Categ, string RssSource, DateTime LastDtRefresh, bool bQuickLoading=false, int iMaxItems=15)
         {
@@ -510,10 +512,6 @@ namespace SeldeTra.Models
                 else if (iMaxItems == -1)
                     iMaxItems = RssDB.iYT_MaxItems;
 
-                // YouTube feeds have no build-date check, so every call deletes and reloads the
-                // channel's items.
-                myDb.Execute("Delete from RssItemsTitles Where ( ID_Link=? and ID_Categ =? )", ID_Link, ID_Categ);
-
                 XNamespace xmlns = "http://www.w3.org/2005/Atom";
                 XNamespace media = "http://search.yahoo.com/mrss/";
                 Uri url = new Uri(rssURL);
@@ -528,6 +526,9 @@ namespace SeldeTra.Models
                                 content = (string)grp.Element(media + "content").Attribute("url"),
                                 ImageUrl = (string)grp.Element(media + "thumbnail").Attribute("url")
                             };
+                // YouTube feeds have no build-date check, so every call that downloads the feed
+                // deletes and reloads the channel's items; a failed download keeps them.
+                myDb.Execute("Delete from RssItemsTitles Where ( ID_Link=? and ID_Categ =? )", ID_Link, ID_Categ);
                 int i = 0;
                 DateTime DtUpdate = System.DateTime.MinValue;
                 bool bFirst = true;
@@ -574,10 +575,6 @@ namespace SeldeTra.Models
         {
             try
             {
-                // The delete here is by link only, in every category, and the items below are
-                // always stored under nNews.
-                myDb.Execute("Delete from RssItemsTitles Where ( ID_Link=?  )", ID_Link);
-
                 XmlDocument xmlMyDocument = new XmlDocument();
                 xmlMyDocument.XmlResolver = null;
                 XmlNode nodeRss = null;
@@ -588,6 +585,11 @@ namespace SeldeTra.Models
                 objXml.XmlResolver = null;
 
                 xmlMyDocument.Load(objXml);
+                objXml.Close();
+
+                // The delete here is by link only, in every category, and the items below are
+                // always stored under nNews. A failed download throws above and keeps them.
+                myDb.Execute("Delete from RssItemsTitles Where ( ID_Link=?  )", ID_Link);
 
                 // When the document has more than one matching node, the last one is kept. With no
                 // rss or channel node, the next loop throws and the catch returns.
@@ -766,8 +768,8 @@ namespace SeldeTra.Models
             if (!String.IsNullOrEmpty(uri))
             {
                 Rss20FeedFormatter formatter = new Rss20FeedFormatter();
-                XmlReader reader = XmlReader.Create(uri);
-                formatter.ReadFrom(reader);
+                using (XmlReader reader = XmlReader.Create(uri))
+                    formatter.ReadFrom(reader);
                 return formatter.Feed;
             }
             return null;
