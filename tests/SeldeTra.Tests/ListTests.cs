@@ -57,6 +57,11 @@ namespace SeldeTra.Tests
             Phone.ServeFeed("news", "News feed", ("Replacing news", TimeSpan.FromMinutes(10)));
             news = RefreshedNews(list => TitlesOf(list, link).Length == 1);
             Assert.Equal(new[] { "Replacing news" }, TitlesOf(news, link));
+
+            // The category's carousel reloads the category's links, not a single one.
+            Phone.ServeFeed("news", "News feed", ("Carousel news", TimeSpan.FromMinutes(5)));
+            var carousel = Phone.OnMain(() => new RssListCarousel("News", RssDB.nCategories.nNews));
+            Phone.WaitUntil(() => Phone.Items(carousel.FindByName<CarouselView>("myCarousel")).Any(t => t.Title == "Carousel news"));
         }
 
         [Fact]

@@ -96,9 +96,10 @@ namespace SeldeTra.Views
                     // Animates toward nearly full over a fixed 3000 ms; the bar does not follow
                     // the real progress of the reload.
                     myProgressBar.ProgressTo(0.9999, 3000, Easing.Linear);
-                    // Reloads only the feed in _IdLink, even when the page shows a category; the
-                    // category constructors never set it, so it stays 0 there.
-                    RssDB.fnLoadONELinks(_IdLink, false);
+                    // Reloads the feed in _IdLink, or the category's links when the page shows a
+                    // category.
+                    if (_nCateg == RssDB.nCategories.nFavoris) RssDB.fnLoadONELinks(_IdLink, false);
+                    else RssDB.fnLoadLinks(_nCateg, false);
                     // Queries again after the reload so the carousel shows newly stored items; the
                     // result is handed back to the UI thread rather than set from the worker.
                     data = GetDataSource();
