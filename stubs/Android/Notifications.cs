@@ -1,6 +1,7 @@
 // Stand-in for the alarm and notification parts of Android (Android.App, Android.Media,
 // AndroidX.Core.App): the alarm fires its pending broadcast on the main thread at its time, and
-// the notification manager prints the notification's title and body.
+// the notification manager prints the notification's title and body, on a channel the app has
+// created, as Android 8 and later require.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -53,6 +54,7 @@ namespace Android.App
         internal string Title { get; set; }
         internal string Text { get; set; }
         internal PendingIntent ContentIntent { get; set; }
+        internal string ChannelId { get; set; }
     }
 
     /// <summary>An intent to run later: equal when the request code and the target are the same.</summary>
@@ -138,8 +140,9 @@ namespace AndroidX.Core.App
         {
             readonly Notification _notification = new Notification();
 
-            public Builder(Context context)
+            public Builder(Context context, string channelId)
             {
+                _notification.ChannelId = channelId;
             }
 
             public Builder SetContentTitle(string title) { _notification.Title = title; return this; }
@@ -154,12 +157,43 @@ namespace AndroidX.Core.App
         }
     }
 
+    public class NotificationChannelCompat
+    {
+        internal string Id { get; private set; }
+
+        public class Builder
+        {
+            readonly NotificationChannelCompat _channel = new NotificationChannelCompat();
+
+            public Builder(string id, int importance) => _channel.Id = id;
+            public Builder SetName(string name) => this;
+            public NotificationChannelCompat Build() => _channel;
+        }
+    }
+
     public class NotificationManagerCompat
     {
+        public const int ImportanceHigh = 4;
+        static readonly HashSet<string> Channels = new HashSet<string>();
+
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
 
-        public void Notify(int id, Notification notification) =>
+        public void CreateNotificationChannel(NotificationChannelCompat channel)
+        {
+            lock (Channels) Channels.Add(channel.Id);
+        }
+
+        /// <summary>A notification on no created channel is refused, as the system log says.</summary>
+        public void Notify(int id, Notification notification)
+        {
+            lock (Channels)
+                if (notification.ChannelId == null || !Channels.Contains(notification.ChannelId))
+                {
+                    Console.Error.WriteLine($"E/NotificationService: No Channel found for channelId={notification.ChannelId}");
+                    return;
+                }
             Console.WriteLine($"[notification] {notification.Title}: {notification.Text}");
+        }
     }
 
     public class TaskStackBuilder

@@ -77,7 +77,8 @@ namespace SeldeTra.Droid.NotificationsService
                     notification.Title = AppInfo.Name;
                     notification.Id = notificationId;
 
-                    NotificationCompat.Builder builder = new NotificationCompat.Builder(global::Android.App.Application.Context)
+                    // Android 8 and later post a notification only on a channel the app created.
+                    NotificationCompat.Builder builder = new NotificationCompat.Builder(global::Android.App.Application.Context, AppInfo.PackageName)
                         .SetContentTitle(notification.Title)
                         .SetContentText(notification.Body)
                         .SetSmallIcon(notification.IconId)
@@ -100,6 +101,7 @@ namespace SeldeTra.Droid.NotificationsService
                     builder.SetContentIntent(pendingIntent);
 
                     NotificationManagerCompat compat = NotificationManagerCompat.From(global::Android.App.Application.Context);
+                    compat.CreateNotificationChannel(new NotificationChannelCompat.Builder(AppInfo.PackageName, NotificationManagerCompat.ImportanceHigh).SetName(AppInfo.Name).Build());
 
                     compat.Notify(notificationId, builder.Build());
                 }
