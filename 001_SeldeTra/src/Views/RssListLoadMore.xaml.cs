@@ -129,14 +129,15 @@ namespace SeldeTra.Views
         {
             try
             {
+                // Offline, the first page is read from the store and no refresh is started.
                 if (Connectivity.NetworkAccess != NetworkAccess.Internet)
-                    return;
+                { LoadItems(); return; }
 
                 // The feed refresh runs off the UI thread. The orange bar with true, true is used
                 // while no articles are shown, and the slower gray bar otherwise.
                 Task.Run(() =>
                 {
-                    myProgressBar.ProgressColor = Color.Orange;
+                    Device.BeginInvokeOnMainThread(() => myProgressBar.ProgressColor = Color.Orange);
 
                     if (Items == null)
                     {
@@ -150,7 +151,7 @@ namespace SeldeTra.Views
                     }
                     else
                     {
-                        myProgressBar.ProgressColor = Color.Gray;
+                        Device.BeginInvokeOnMainThread(() => myProgressBar.ProgressColor = Color.Gray);
                         myProgressBar.ProgressTo(0.9999, 8000, Easing.Linear);
                         RssDB.fnLoadLinks(_nCateg, false, false);
                     }
@@ -181,7 +182,7 @@ namespace SeldeTra.Views
 
                 Task.Run(() =>
                 {
-                    myProgressBar.ProgressColor = Color.Gray;
+                    Device.BeginInvokeOnMainThread(() => myProgressBar.ProgressColor = Color.Gray);
                     myProgressBar.ProgressTo(0.9999, 10000, Easing.Linear);
                     RssDB.fnLoadLinks(_nCateg,false, false);
                     Device.BeginInvokeOnMainThread(() =>

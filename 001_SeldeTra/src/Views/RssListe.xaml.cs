@@ -23,7 +23,7 @@ namespace SeldeTra.Views
         private void fnSetProgressCOLOR()
         {
             Random rnd = new Random(System.DateTime.Now.Second);
-            myProgressBar.ProgressColor = Color.FromHex(arrColorWIN8[rnd.Next(0, 19)]);
+            myProgressBar.ProgressColor = Color.FromHex(arrColorWIN8[rnd.Next(0, arrColorWIN8.Length)]);
         }
 
         private RssDB.nCategories _nCateg = RssDB.nCategories.nNews;
@@ -110,7 +110,7 @@ namespace SeldeTra.Views
                 listView.IsRefreshing = true;
                 Task.Run(() =>
                 {
-                    listView.IsRefreshing = true;
+                    Device.BeginInvokeOnMainThread(() => listView.IsRefreshing = true);
                     // An empty or missing local list calls fnLoadLinks with both flags true and a
                     // 5 s bar. A list that already has items uses false, false and a 10 s bar.
                     if (data == null) { myProgressBar.ProgressTo(0.9999, 5000, Easing.Linear); RssDB.fnLoadLinks(_nCateg, true, true); }
@@ -133,8 +133,7 @@ namespace SeldeTra.Views
                         myProgressBar.ProgressTo(0, 0, Easing.Linear);
                         myProgressBar.IsVisible = false;
                     });
-                    listView.IsRefreshing = false;
-                    IsBusy = false;
+                    Device.BeginInvokeOnMainThread(() => { listView.IsRefreshing = false; IsBusy = false; });
                 });
             }
             catch

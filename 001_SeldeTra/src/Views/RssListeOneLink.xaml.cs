@@ -107,10 +107,10 @@ namespace SeldeTra.Views
                         // Clears the error text a failed first load may have set.
                         listView.Header = null;
 
+                        listView.IsRefreshing = false;
+                        listView.EndRefresh();
                     });
 
-                    listView.IsRefreshing = false;
-                    listView.EndRefresh();
                     myProgressBar.ProgressTo(0, 0, Easing.Linear);
 
                 });
