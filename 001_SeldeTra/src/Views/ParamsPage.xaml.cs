@@ -95,9 +95,9 @@ namespace SeldeTra.Views
 
 				#region LocalNotification
 
-				// The date is built from today's month, day and year, so a time past midnight
-				// after adding a minute pairs with the previous day's date.
-				String dateStr = DateTime.Now.Date.Month.ToString("00") + "-" + DateTime.Now.Date.Day.ToString("00") + "-" + DateTime.Now.Date.Year.ToString();
+				// The date is built from the month, day and year one minute ahead, so a time past
+				// midnight pairs with the next day's date.
+				String dateStr = DateTime.Now.AddMinutes(1).Date.Month.ToString("00") + "-" + DateTime.Now.AddMinutes(1).Date.Day.ToString("00") + "-" + DateTime.Now.AddMinutes(1).Date.Year.ToString();
 				// Adds one minute and keeps only hours and minutes, dropping seconds.
 				String currentTimeStr = Convert.ToDateTime(DateTime.Now.AddMinutes(1).ToString()).ToString("HH:mm");
 
