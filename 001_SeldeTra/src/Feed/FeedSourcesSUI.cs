@@ -66,10 +66,6 @@ namespace SeldeTra.Feed
             return feedssLinks;
         }
 
-        /// <summary>
-        /// The list holds one address twice. List keeps both copies, so a consumer that does not
-        /// dedupe fetches that feed twice.
-        /// </summary>
         public List<string> getListFeedTECHNO()
         {
             List<string> feedssLinks = new List<string> {
@@ -83,7 +79,6 @@ namespace SeldeTra.Feed
              "https://www.cnetfrance.fr/feeds/rss/news/",
              "https://www.bfmtv.com/rss/tech/",
              "https://www.europe1.fr/rss/sciences.xml",
-             "https://www.zdnet.fr/feeds/rss/actualites/informatique/",
              "https://www.bfmtv.com/rss/culture/"
 
             };

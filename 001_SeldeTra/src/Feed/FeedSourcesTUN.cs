@@ -92,8 +92,7 @@ namespace SeldeTra.Feed
 
 
         /// <summary>
-        /// The health feed added here is lost, because the method returns the base list, not
-        /// feedssLinks.
+        /// The edition's health feed, then the base list.
         /// </summary>
         public new List<string> getListFeedSANTE()
         {
@@ -103,7 +102,7 @@ namespace SeldeTra.Feed
 
             feedssLinks.AddRange(base.getListFeedSANTE());
 
-            return base.getListFeedSANTE(); ;
+            return feedssLinks;
         }
 
     }

@@ -22,9 +22,6 @@ namespace SeldeTra.Feed
             return list;
         }
 
-        /// <summary>
-        /// The same address appears twice in this list, and both copies are returned.
-        /// </summary>
         public List<string> getListFeedNEWS()
         {
             List<string> feedssLinks = new List<string> {
@@ -42,7 +39,6 @@ namespace SeldeTra.Feed
             "https://www.wired.co.uk/feed/rss",
             "https://www.birminghammail.co.uk/?service=rss",
             "https://www.pinknews.co.uk/feed/",
-            "https://www.huffingtonpost.co.uk/feeds/index.xml",
             "https://www.heraldscotland.com/news/rss/",
             "https://www.theargus.co.uk/news/rss/",
             "https://www.theweek.co.uk/feed/all",
