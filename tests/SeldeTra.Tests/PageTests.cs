@@ -49,6 +49,7 @@ namespace SeldeTra.Tests
             Assert.Contains("[browser] " + item.Link, Phone.PrintedSince(mark));
 
             double size = Phone.OnMain(() => text.FontSize);
+            Assert.Equal(Phone.OnMain(() => (int)Xamarin.Forms.Application.Current.Resources["SizeTexte"]) + 2, size);
             Phone.Click(article, "zoom_in.png");
             Assert.Equal(size + 4, Phone.OnMain(() => text.FontSize));
             Phone.Back();
@@ -117,6 +118,9 @@ namespace SeldeTra.Tests
 
             var titles = Phone.OnMain(() => new Titles("http://127.0.0.1/feed", "Feed title"));
             Assert.Equal("Feed title", Phone.OnMain(() => titles.FindByName<Label>("lbRssTitle").Text));
+            var rows = Phone.OnMain(() => titles.FindByName<ListView>("listView"));
+            Phone.OnMain(() => rows.SelectedItem = rows.ItemsSource.Cast<object>().First());
+            Assert.Null(Phone.OnMain(() => rows.SelectedItem));
             var web = Phone.OnMain(() => new RssWebview("Web", "http://127.0.0.1/page"));
             Assert.Equal("http://127.0.0.1/page", Phone.OnMain(() => ((UrlWebViewSource)web.FindByName<WebView>("myWebView").Source).Url));
             Assert.Equal("Welcome to Xamarin.Forms!", Phone.OnMain(() => new CategPage().Descendants().OfType<Label>().Single().Text));
