@@ -90,8 +90,9 @@ namespace SeldeTra.Models
             {
                 // The reminder is set one hour from now and truncated to the minute; the date and
                 // the time both come from the shifted clock.
-                string CurentDate = DateTime.Now.AddHours(1).Date.Month.ToString("00") + "-" + DateTime.Now.AddHours(1).Date.Day.ToString("00") + "-" + DateTime.Now.AddHours(1).Date.Year.ToString();
-                string hours = Convert.ToDateTime(DateTime.Now.AddHours(1).ToString()).ToString("HH:mm");
+                DateTime vNextHour = DateTime.Now.AddHours(1);
+                string CurentDate = vNextHour.Date.Month.ToString("00") + "-" + vNextHour.Date.Day.ToString("00") + "-" + vNextHour.Date.Year.ToString();
+                string hours = Convert.ToDateTime(vNextHour.ToString()).ToString("HH:mm");
                 string hh = CurentDate + " " + hours;
                 DateTime vSchedule = DateTime.ParseExact(hh, "MM-dd-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 

@@ -97,9 +97,10 @@ namespace SeldeTra.Views
 
 				// The date is built from the month, day and year one minute ahead, so a time past
 				// midnight pairs with the next day's date.
-				String dateStr = DateTime.Now.AddMinutes(1).Date.Month.ToString("00") + "-" + DateTime.Now.AddMinutes(1).Date.Day.ToString("00") + "-" + DateTime.Now.AddMinutes(1).Date.Year.ToString();
+				DateTime nextMinute = DateTime.Now.AddMinutes(1);
+				String dateStr = nextMinute.Date.Month.ToString("00") + "-" + nextMinute.Date.Day.ToString("00") + "-" + nextMinute.Date.Year.ToString();
 				// Adds one minute and keeps only hours and minutes, dropping seconds.
-				String currentTimeStr = Convert.ToDateTime(DateTime.Now.AddMinutes(1).ToString()).ToString("HH:mm");
+				String currentTimeStr = Convert.ToDateTime(nextMinute.ToString()).ToString("HH:mm");
 
 				string futurDate = dateStr + " " + currentTimeStr;
 				// Parsing with the fixed "MM-dd-yyyy HH:mm" pattern and invariant culture makes

@@ -132,8 +132,8 @@ namespace SeldeTra.Views
                         // A zero duration resets the bar at once, ready for the next load.
                         myProgressBar.ProgressTo(0, 0, Easing.Linear);
                         myProgressBar.IsVisible = false;
+                        IsBusy = false;
                     });
-                    Device.BeginInvokeOnMainThread(() => { listView.IsRefreshing = false; IsBusy = false; });
                 });
             }
             catch
