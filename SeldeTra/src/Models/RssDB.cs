@@ -150,10 +150,10 @@ namespace SeldeTra.Models
                 for (int i = 0; i < vTBL_Categ.Length; i++)
                 {
                     nCategories vCateg = vTBL_Categ[i];
-                    List<string> yu = vFeedSources.getListFeed(vCateg);
-                    for (int j = 0; j < yu.Count; j++)
+                    List<string> lstFeeds = vFeedSources.getListFeed(vCateg);
+                    for (int j = 0; j < lstFeeds.Count; j++)
                     {
-                        string itemFeed = yu[j];
+                        string itemFeed = lstFeeds[j];
                         // A feed string that is not an absolute URI throws here. Nothing catches
                         // it, so seeding stops partway through.
                         Uri myUri = new Uri(itemFeed);
@@ -377,7 +377,7 @@ namespace SeldeTra.Models
                         switch (rssSubNode.Name)
                         {
                             case "pubDate":
-                                DateTime P_PubDate = TODelay(rssSubNode.InnerText);
+                                DateTime P_PubDate = fnToDateTime(rssSubNode.InnerText);
                                 rssItem.PubDate = fnToPeriode(P_PubDate);
                                 rssItem.PubDateTime = P_PubDate;
                                 break;
@@ -551,7 +551,7 @@ namespace SeldeTra.Models
                     rssItem.Description = item.description;
                     rssItem.ImageUrl = item.ImageUrl;
                     rssItem.Link = item.content;
-                    DateTime P_PubDate = TODelay(item.published);
+                    DateTime P_PubDate = fnToDateTime(item.published);
                     rssItem.PubDate = fnToPeriode(P_PubDate);
                     rssItem.PubDateTime = P_PubDate;
                     // The first entry's publish date is saved as the link's refresh date.
@@ -653,7 +653,7 @@ namespace SeldeTra.Models
                     rssItem.Title = RssDetailTitle;
                     rssItem.Description = RssDetailDescription;
                     rssItem.Link = Rsslink;
-                    DateTime P_PubDate = TODelay(RsspubDate);
+                    DateTime P_PubDate = fnToDateTime(RsspubDate);
                     rssItem.PubDate = fnToPeriode(P_PubDate);
                     rssItem.PubDateTime = P_PubDate;
                     // The first item's date becomes LastDtRefresh, and it is MinValue when the
@@ -864,9 +864,9 @@ namespace SeldeTra.Models
                     switch (rssSubNode.Name)
                     {
                         case "lastBuildDate":
-                            return TODelay(rssNodes[i].InnerText);
+                            return fnToDateTime(rssNodes[i].InnerText);
                         case "pubDate":
-                            return TODelay(rssNodes[i].InnerText);
+                            return fnToDateTime(rssNodes[i].InnerText);
                     }
                 }
                 return System.DateTime.MinValue;
@@ -880,7 +880,7 @@ namespace SeldeTra.Models
         /// The string is parsed with the current culture. Anything unparsable gives
         /// DateTime.MinValue instead of throwing.
         /// </summary>
-        public static DateTime TODelay(string pubDate)
+        public static DateTime fnToDateTime(string pubDate)
         {
             try
             {

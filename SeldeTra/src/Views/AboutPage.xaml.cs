@@ -46,13 +46,13 @@ namespace SeldeTra.Views
 
                 string sVrsActual = CrossLatestVersion.Current.InstalledVersionNumber;
 
-                var MaVersion = await CrossLatestVersion
+                var sVrsStore = await CrossLatestVersion
                     .Current
                     .GetLatestVersionNumber();
 
                 // Any difference counts as newer, by string compare, not version order. A null or
                 // empty store answer falls to the review branch.
-                if(sVrsActual != MaVersion && !String.IsNullOrEmpty(MaVersion))
+                if(sVrsActual != sVrsStore && !String.IsNullOrEmpty(sVrsStore))
                 {
                     var sMsg = RssTranslate.getUpdatingMsgText();
                     var response = await DisplayAlert(AppInfo.Name + " V" + AppInfo.VersionString, sMsg, "Yes", "No");

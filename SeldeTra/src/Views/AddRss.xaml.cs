@@ -29,21 +29,21 @@ namespace SeldeTra.Views
                 RssLink = RssLink.Trim();
                 if (!RssLink.StartsWith("http")) RssLink = "https://" + RssLink;
 
-                TimeSpan tsLaunThreshold = new TimeSpan(0);
+                TimeSpan tsLoading = new TimeSpan(0);
                 string RssSource = null;
-                string channelTitle = null;
-                string channelLink = null;
                 string channelDesc = null;
+                string channelImgUrl = null;
+                string channelLang = null;
 
                 // A malformed address throws here; the catch shows the exception message.
                 Uri uri = new Uri(RssLink);
                 dfRssTitle.Text = uri.Host;
 
-                if (RssDB.fnGetChannelTitle(RssLink, ref tsLaunThreshold, ref RssSource, ref channelTitle,
-                                                     ref channelLink, ref channelDesc))
+                if (RssDB.fnGetChannelTitle(RssLink, ref tsLoading, ref RssSource, ref channelDesc,
+                                                     ref channelImgUrl, ref channelLang))
                 {
-                    bool bCreatRss = await DisplayAlert(RssSource + " ts:" + tsLaunThreshold.ToString(),
-                                        channelTitle, "Save", "Cancel");
+                    bool bCreatRss = await DisplayAlert(RssSource + " ts:" + tsLoading.ToString(),
+                                        channelDesc, "Save", "Cancel");
 
                     if (bCreatRss)
                     {

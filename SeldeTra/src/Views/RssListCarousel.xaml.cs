@@ -135,13 +135,13 @@ namespace SeldeTra.Views
         private async void PbSource_Clicked(object sender, EventArgs e)
         {
             var theButton = (Button)sender;
-            string r = theButton.CommandParameter.ToString();
+            string sIdTitle = theButton.CommandParameter.ToString();
             // Convert.ToInt32 throws on text that is not a number before the null check below
             // runs.
-            int Id = Convert.ToInt32(r);
-            if (r != null)
+            int IdTitle = Convert.ToInt32(sIdTitle);
+            if (sIdTitle != null)
             {
-                await Navigation.PushAsync(new RssDescription(Id));
+                await Navigation.PushAsync(new RssDescription(IdTitle));
             }
             return;
         }

@@ -41,10 +41,10 @@ namespace SeldeTra.Views
         {
             #region "Load Local Sqlitedb Table"
             // ToList runs the query now and returns every saved row unsorted.
-            List<RssItemsTitlesFavorites> myStringList = RssDB.myDb.Table<RssItemsTitlesFavorites>().ToList();
+            List<RssItemsTitlesFavorites> lstFavorites = RssDB.myDb.Table<RssItemsTitlesFavorites>().ToList();
             #endregion
 
-            return myStringList;
+            return lstFavorites;
 
         }
 

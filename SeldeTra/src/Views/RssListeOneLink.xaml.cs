@@ -27,12 +27,12 @@ namespace SeldeTra.Views
             _IdLink = IdLink;
 
             _Rssurl = Rssurl;
-            TimeSpan MaxPubDate = default;
-            string PubDatepetit = null, sourcetitle = null, NameCateg = null, CategPrincipal = null;
+            TimeSpan tsLoading = default;
+            string channelTitle = null, channelDesc = null, channelImgUrl = null, channelLang = null;
 
-            // The call fills its ref arguments; only PubDatepetit is used, as the page title.
-            RssDB.fnGetChannelTitle(_Rssurl, ref MaxPubDate, ref PubDatepetit, ref sourcetitle, ref NameCateg, ref CategPrincipal);
-            Title = PubDatepetit;
+            // The call fills its ref arguments; only channelTitle is used, as the page title.
+            RssDB.fnGetChannelTitle(_Rssurl, ref tsLoading, ref channelTitle, ref channelDesc, ref channelImgUrl, ref channelLang);
+            Title = channelTitle;
 
         }
         protected override void OnAppearing()

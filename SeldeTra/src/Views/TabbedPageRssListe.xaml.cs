@@ -44,24 +44,24 @@ namespace SeldeTra.Views
                 }
 
               string sVrsActual = Plugin.LatestVersion.CrossLatestVersion.Current.InstalledVersionNumber;
-              string sVrsDoit = await Plugin.LatestVersion.CrossLatestVersion.Current.GetLatestVersionNumber();
+              string sVrsStore = await Plugin.LatestVersion.CrossLatestVersion.Current.GetLatestVersionNumber();
 
-              if (sVrsActual != sVrsDoit && !string.IsNullOrEmpty(sVrsDoit)) {
+              if (sVrsActual != sVrsStore && !string.IsNullOrEmpty(sVrsStore)) {
                     // Set before the alert so any later call returns early, even while the dialog
                     // is still open.
                     Models.RssDB.NewRealeasShown = true;
 
-                    string pContrTq = " هناك إصدار جديد متاح من هذا التطبيق. هل ترغب في تحديث الآن";
-                    string pContrFr = "Une nouvelle version de cette application est disponible. Souhaitez-vous la mettre à jour maintenant ?";
+                    string sMsgAr = " هناك إصدار جديد متاح من هذا التطبيق. هل ترغب في تحديث الآن";
+                    string sMsgFr = "Une nouvelle version de cette application est disponible. Souhaitez-vous la mettre à jour maintenant ?";
 
-                    string pContrl = pContrTq;
+                    string sMsg = sMsgAr;
 
                     // Every language other than French gets the first message.
                     if (Models.RssDB.vAPPLang == Models.RssDB.nEnumLANG.nFr) {
-                        pContrl = pContrFr;
+                        sMsg = sMsgFr;
                     }
 
-                    if (await DisplayAlert(Xamarin.Essentials.AppInfo.Name + " V" + Xamarin.Essentials.AppInfo.VersionString,  pContrl, "Yes", "No")) {
+                    if (await DisplayAlert(Xamarin.Essentials.AppInfo.Name + " V" + Xamarin.Essentials.AppInfo.VersionString,  sMsg, "Yes", "No")) {
                         await Plugin.LatestVersion.CrossLatestVersion.Current.OpenAppInStore();
                     }
                 }
