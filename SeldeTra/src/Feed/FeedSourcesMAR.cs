@@ -122,7 +122,7 @@ namespace SeldeTra.Feed
         /// </summary>
         public new List<string> getListFeedINTER()
         {
-            return base.getListFeedINTER(); ;
+            return base.getListFeedINTER();
         }
 
         public new List<string> getListFeedTECHNO()

@@ -83,7 +83,7 @@ namespace SeldeTra.Feed
         {
             List<string> feedssLinks = new List<string> { };
             feedssLinks.AddRange(base.getListFeedTECHNO());
-            return base.getListFeedTECHNO(); ;
+            return base.getListFeedTECHNO();
         }
 
         /// <summary>

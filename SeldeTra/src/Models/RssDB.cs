@@ -92,7 +92,7 @@ namespace SeldeTra.Models
                 // the time both come from the shifted clock.
                 DateTime vNextHour = DateTime.Now.AddHours(1);
                 string CurentDate = vNextHour.Date.Month.ToString("00") + "-" + vNextHour.Date.Day.ToString("00") + "-" + vNextHour.Date.Year.ToString();
-                string hours = Convert.ToDateTime(vNextHour.ToString()).ToString("HH:mm");
+                string hours = vNextHour.ToString("HH:mm");
                 string hh = CurentDate + " " + hours;
                 DateTime vSchedule = DateTime.ParseExact(hh, "MM-dd-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 
@@ -118,7 +118,7 @@ namespace SeldeTra.Models
         {
             nCategories[] vTBL_Categ = new nCategories[] {nCategories.nNews, nCategories.nInternational, nCategories.nSport,
                 nCategories.nTechnologie, nCategories.nSante, nCategories.nEconomy };
-            var vResultRssCateg = myDb.Table<RssCateg>().Select(rssCateg => rssCateg).ToList();
+            var vResultRssCateg = myDb.Table<RssCateg>().ToList();
             // Categories are seeded only when the table is empty or when ForceData is true.
             // Reseeding deletes every existing row first.
             if ((ForceData == true) || (vResultRssCateg.Count <= 0))
@@ -139,7 +139,7 @@ namespace SeldeTra.Models
                 myDb.Insert(vRssCateg6);
             }
 
-            var vResultRssCategLinks = myDb.Table<RssCategLinks>().Select(rssCategLinks => rssCategLinks).ToList();
+            var vResultRssCategLinks = myDb.Table<RssCategLinks>().ToList();
             // Links are rebuilt from FeedSources for the current country. This needs vAPPPays to
             // be set by InitParamsAPP beforehand.
             if ((ForceData == true) || (vResultRssCategLinks.Count <= 0))
@@ -631,15 +631,15 @@ namespace SeldeTra.Models
                         for (int i2 = 0; i2 < nodeItem.ChildNodes.Count; i2++)
                         {
                             if (nodeItem.ChildNodes[i2].Name == "title")
-                                RssDetailTitle = nodeItem.ChildNodes[i2].InnerText.ToString();
+                                RssDetailTitle = nodeItem.ChildNodes[i2].InnerText;
                             if (nodeItem.ChildNodes[i2].Name == "description")
-                                RssDetailDescription = nodeItem.ChildNodes[i2].InnerText.ToString();
+                                RssDetailDescription = nodeItem.ChildNodes[i2].InnerText;
                             if (nodeItem.ChildNodes[i2].Name == "pubDate")
-                                RsspubDate = nodeItem.ChildNodes[i2].InnerText.ToString();
+                                RsspubDate = nodeItem.ChildNodes[i2].InnerText;
                             if (nodeItem.ChildNodes[i2].Name == "link")
-                                Rsslink = nodeItem.ChildNodes[i2].InnerText.ToString();
+                                Rsslink = nodeItem.ChildNodes[i2].InnerText;
                             if (nodeItem.ChildNodes[i2].Name == "source")
-                                RssSourceName = nodeItem.ChildNodes[i2].InnerText.ToString();
+                                RssSourceName = nodeItem.ChildNodes[i2].InnerText;
                         }
                     }
                     RssItemsTitles rssItem = new RssItemsTitles();

@@ -28,7 +28,7 @@ namespace SeldeTra.Views
         {
             get
             {
-                return Enum.GetNames(typeof(nTheme)).Select(b => b).ToList();
+                return Enum.GetNames(typeof(nTheme)).ToList();
             }
         }
 

@@ -34,18 +34,17 @@ namespace SeldeTra.Views
                     return;
 
                 var item = (RssCateg)e.Item;
-                var X = ((RssDB.nCategories)(item.ID_Categ));
 
                 // Share is checked before navigation because it opens the platform share sheet and
                 // never navigates. Every other entry, stored or fixed, goes to NavigateFromMenu.
-                if ((int)item.ID_Categ == (int)RssDB.nCategories.nShare)
+                if (item.ID_Categ == RssDB.nCategories.nShare)
                 {
                     // The store link names the installed package.
                     await Share.RequestAsync(new ShareTextRequest { Uri = "https://play.google.com/store/apps/details?id=" + AppInfo.PackageName, Title = "Share APP-Link." });
                 }
                 else
                 {
-                    await RootPage.NavigateFromMenu(X, (int)item.ID_Categ, item.Title);
+                    await RootPage.NavigateFromMenu(item.ID_Categ, (int)item.ID_Categ, item.Title);
                 }
             };
 

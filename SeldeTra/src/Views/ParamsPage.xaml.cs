@@ -100,7 +100,7 @@ namespace SeldeTra.Views
 				DateTime nextMinute = DateTime.Now.AddMinutes(1);
 				String dateStr = nextMinute.Date.Month.ToString("00") + "-" + nextMinute.Date.Day.ToString("00") + "-" + nextMinute.Date.Year.ToString();
 				// Adds one minute and keeps only hours and minutes, dropping seconds.
-				String currentTimeStr = Convert.ToDateTime(nextMinute.ToString()).ToString("HH:mm");
+				String currentTimeStr = nextMinute.ToString("HH:mm");
 
 				string futurDate = dateStr + " " + currentTimeStr;
 				// Parsing with the fixed "MM-dd-yyyy HH:mm" pattern and invariant culture makes

@@ -90,7 +90,7 @@ namespace SeldeTra.Views
       // The stored size moves by the same 4 as the label, so both stay in step only while they
       // start equal.
       var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.DescriptionTextSize, 0);
-      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value + 4);;
+      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value + 4);
     }
 
     private void pbSizeDOWN_Clicked(object sender, EventArgs e)
@@ -100,7 +100,7 @@ namespace SeldeTra.Views
 
       labelDescription.FontSize -= 4;
       var value = RssDB.fnGetParamInt(RssDB.nPrefrerences.DescriptionTextSize, 0);
-      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value - 4);;
+      RssDB.fnSetParamInt(RssDB.nPrefrerences.DescriptionTextSize, value - 4);
     }
 
     private void pbAddRemoveFAV_Clicked(object sender, EventArgs e)

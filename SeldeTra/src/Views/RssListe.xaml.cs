@@ -12,10 +12,10 @@ namespace SeldeTra.Views
     public partial class RssListe : ContentPage
     {
         private string[] arrColorWIN8 = new string[] {
-            "#B81B1B" + "", "#B81B6C" + "","#691BB8" + "", "#1B58B8" + "","#569CE3" + "",
-           "#00AAAA" + "","#83BA1F" + "","#D39D09" + "","#E064B7" + "","#00A3A3" + "","#FE7C22" + "","#77B900" + "",
-           "#2572EB" + "","#AD103C" + "","#2E1700" + "","#4E0000" + "","#4E0038" + "","#2D004E" + "","#1F0068" + "",
-           "#001E4E" + "","#004D60" + "","#004A00" + "","#15992A" + "","#E56C19" + "",
+            "#B81B1B", "#B81B6C","#691BB8", "#1B58B8","#569CE3",
+           "#00AAAA","#83BA1F","#D39D09","#E064B7","#00A3A3","#FE7C22","#77B900",
+           "#2572EB","#AD103C","#2E1700","#4E0000","#4E0038","#2D004E","#1F0068",
+           "#001E4E","#004D60","#004A00","#15992A","#E56C19",
         };
         /// <summary>
         /// The seed is the current second, so two calls within the same second pick the same color.
@@ -75,7 +75,7 @@ namespace SeldeTra.Views
             Title = title;
             _nCateg = nCateg;
             // A null iconTab leaves the tab without an icon.
-            IconImageSource = (ImageSource)iconTab;
+            IconImageSource = iconTab;
             LoadNewData();
         }
 
@@ -194,7 +194,7 @@ namespace SeldeTra.Views
                     // IsAdsItem/IsNotAdsItem flags, which the template can bind to.
                     RssItemsTitles Newbanners = new RssItemsTitles();
                     Newbanners.ID_Link = -1;
-                    Newbanners.ID_Categ = (RssDB.nCategories)_nCateg;
+                    Newbanners.ID_Categ = _nCateg;
                     Newbanners.RssSource = null;
                     // ImgHeight feeds the Image HeightRequest binding, so 1 keeps the placeholder
                     // image almost invisible.
@@ -228,8 +228,8 @@ namespace SeldeTra.Views
             {
                 LaunchMode = BrowserLaunchMode.SystemPreferred,
                 TitleMode = BrowserTitleMode.Show,
-                PreferredToolbarColor = (System.Drawing.Color)Color.AliceBlue,
-                PreferredControlColor = (System.Drawing.Color)Color.Violet
+                PreferredToolbarColor = Color.AliceBlue,
+                PreferredControlColor = Color.Violet
             });
         }
 

@@ -186,7 +186,7 @@ namespace SeldeTra.Views.CustomViews
             {
                 Uri = httpString,
                 Title = "Share Web-Link"
-            }); ;
+            });
         }
         private async void PbWebview_Clicked(object sender, EventArgs e)
         {
