@@ -33,9 +33,7 @@ namespace SeldeTra.Feed
             // rather than overwrite.
             foreach (var item in base.getListVideos())
             {
-                string cle = item.Key;
-                string val = item.Value;
-                list.Add(cle, val);
+                list.Add(item.Key, item.Value);
             }
             return list;
         }

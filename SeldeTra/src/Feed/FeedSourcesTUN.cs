@@ -20,9 +20,7 @@ namespace SeldeTra.Feed
 
             foreach (var item in base.getListVideos())
             {
-                string cle = item.Key;
-                string val = item.Value;
-                list.Add(cle, val);
+                list.Add(item.Key, item.Value);
             }
             return list;
         }

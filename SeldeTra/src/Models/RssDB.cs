@@ -93,16 +93,15 @@ namespace SeldeTra.Models
                 DateTime vNextHour = DateTime.Now.AddHours(1);
                 string CurentDate = vNextHour.Date.Month.ToString("00") + "-" + vNextHour.Date.Day.ToString("00") + "-" + vNextHour.Date.Year.ToString();
                 string hours = vNextHour.ToString("HH:mm");
-                string hh = CurentDate + " " + hours;
-                DateTime vSchedule = DateTime.ParseExact(hh, "MM-dd-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+                string sSchedule = CurentDate + " " + hours;
+                DateTime vSchedule = DateTime.ParseExact(sSchedule, "MM-dd-yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
 
-                string vMSG = hh;
-                if (!string.IsNullOrEmpty(vMSG))
+                if (!string.IsNullOrEmpty(sSchedule))
                 {
                     // Cancelling notification id 0 before scheduling it again keeps at most one
                     // pending reminder.
                     DependencyService.Get<SeldeTra.Notifications.ILocalNotificationService>().Cancel(0);
-                    DependencyService.Get<SeldeTra.Notifications.ILocalNotificationService>().LocalNotification("Local Notification", vMSG, 0, vSchedule);
+                    DependencyService.Get<SeldeTra.Notifications.ILocalNotificationService>().LocalNotification("Local Notification", sSchedule, 0, vSchedule);
                 }
             }
             catch { }
@@ -179,10 +178,8 @@ namespace SeldeTra.Models
                         Dictionary<string, string> dictVideos = vFeedSources.getListVideos();
                         foreach (var item in dictVideos)
                         {
-                            string sContent = item.Key;
-                            string sKey = item.Value;
-                            string URLChannel = string.Format(RssDB.YTlinkChannel, sKey);
-                            RssCategLinks vRssCategLinks = new RssCategLinks(vCateg, URLChannel, sContent, true);
+                            string URLChannel = string.Format(RssDB.YTlinkChannel, item.Value);
+                            RssCategLinks vRssCategLinks = new RssCategLinks(vCateg, URLChannel, item.Key, true);
                             myDb.Insert(vRssCategLinks);
                         }
                     }
@@ -428,9 +425,8 @@ namespace SeldeTra.Models
                 // The stored date is the one compared at line 301 on the next refresh.
                 myDb.Execute("Update RssCategLinks set LastDtRefresh= ? Where ( ID_Link = ? )", DtUpdate, ID_Link);
             }
-            catch (Exception eclx)
+            catch
             {
-                string merr = eclx.Message;
             }
             finally
             {
@@ -567,9 +563,8 @@ namespace SeldeTra.Models
                 }
                 myDb.Execute("Update RssCategLinks set LastDtRefresh= ? Where ( ID_Link = ? )", DtUpdate, ID_Link);
             }
-            catch (Exception eclx)
+            catch
             {
-                string merr = eclx.Message;
             }
         }
         private static void _fnRefrechGoogleNews(string UrlGoogleNews, int ID_Link, int iMaxItems = 10)
@@ -749,15 +744,13 @@ namespace SeldeTra.Models
                         if (rssItem != null)
                             myDb.Insert(rssItem);
                     }
-                    catch (Exception e)
+                    catch
                     {
-                        string errMSG = e.Message;
                     }
                 }
             }
-            catch (Exception e)
+            catch
             {
-                string errMSG = e.Message;
             }
         }
         /// <summary>

@@ -14,10 +14,6 @@ namespace SeldeTra.Views
         {
             InitializeComponent();
 
-
-            string AppName = AppInfo.Name;
-            string PackName = AppInfo.PackageName;
-
             this.lbVersion.Text = AppInfo.VersionString ?? "";
             this.lbAppName.Text = AppInfo.Name ?? "";
 
@@ -75,11 +71,9 @@ namespace SeldeTra.Views
         }
         private void PbEval_Clicked(object sender, EventArgs e)
         {
-
-            var sAppName = AppInfo.PackageName;
             CrossStoreReview
                 .Current
-                .OpenStoreReviewPage(sAppName);
+                .OpenStoreReviewPage(AppInfo.PackageName);
         }
 
         private async void PbMaj_Clicked(object sender, EventArgs e)

@@ -69,7 +69,6 @@ namespace SeldeTra.Views
                 // Clearing the selection lets the same row be chosen again; tapping is handled in
                 // ItemTapped.
                 myListView.SelectedItem = null;
-                RssCategLinks oDataLink = (RssCategLinks)args.SelectedItem;
             }
         }
 

@@ -188,8 +188,6 @@ namespace SeldeTra.Views
                 // banners. The step must be above zero.
                 for (int i = 1; i <= combinedList.Count() / RssDB.iIntermediarAdsSTEPS; i++)
                 {
-                    var category = new List<RssItemsTitles>();
-
                     // The placeholder is told apart from real titles by ID_Link -1 and the
                     // IsAdsItem/IsNotAdsItem flags, which the template can bind to.
                     RssItemsTitles Newbanners = new RssItemsTitles();
@@ -201,8 +199,7 @@ namespace SeldeTra.Views
                     Newbanners.ImgHeight = 1; //1 uniquement pour ne pas etre null
                     Newbanners.IsNotAdsItem = false;
                     Newbanners.IsAdsItem = true;
-                    category.Add(Newbanners);
-                    combinedList.InsertRange(RssDB.iIntermediarAdsSTEPS * i, category);
+                    combinedList.Insert(RssDB.iIntermediarAdsSTEPS * i, Newbanners);
                 }
             }
             return combinedList;

@@ -55,9 +55,7 @@ namespace SeldeTra.Views
             #region "Share Btn"
 
             // Each card's button carries its own Link, so the tapped card's URL is shared.
-            var shareUrl = ((Button)sender).CommandParameter;
-
-            string myShareUrl = shareUrl.ToString();
+            string myShareUrl = ((Button)sender).CommandParameter.ToString();
             var request = new ShareTextRequest()
             {
                 Uri = myShareUrl,
@@ -73,11 +71,9 @@ namespace SeldeTra.Views
             #region "Webview Btn"
 
             // Same per-card Link as the share button.
-            var shareUrl = ((Button)sender).CommandParameter;
+            string myLink = ((Button)sender).CommandParameter.ToString();
 
-            string myShareUrl = shareUrl.ToString();
-
-            await Browser.OpenAsync(myShareUrl, new BrowserLaunchOptions
+            await Browser.OpenAsync(myLink, new BrowserLaunchOptions
             {
                 LaunchMode = BrowserLaunchMode.SystemPreferred,
                 TitleMode = BrowserTitleMode.Show,

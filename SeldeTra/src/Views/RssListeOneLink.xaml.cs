@@ -60,8 +60,7 @@ namespace SeldeTra.Views
                         // Same arguments as a manual refresh, so first load and refresh fetch
                         // alike.
                         RssDB.fnLoadONELinks(_IdLink, false, 30);
-                        var results = GetDataSource();
-                        data = results;
+                        data = GetDataSource();
                     }
 
                     Device.BeginInvokeOnMainThread(() =>

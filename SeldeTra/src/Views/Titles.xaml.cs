@@ -40,8 +40,6 @@ namespace SeldeTra.Views
                 // Clearing the selection lets the same row fire ItemSelected again on its next
                 // tap.
                 listView.SelectedItem = null; // de-select the row
-
-                var item = (RssItemViewModel)args.SelectedItem;
             }
         }
 
