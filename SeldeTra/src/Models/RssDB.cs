@@ -422,7 +422,7 @@ namespace SeldeTra.Models
                         myDb.Insert(rssItem);
                     }
                 }
-                // The stored date is the one compared at line 301 on the next refresh.
+                // The stored date is compared with the channel's build date on the next refresh.
                 myDb.Execute("Update RssCategLinks set LastDtRefresh= ? Where ( ID_Link = ? )", DtUpdate, ID_Link);
             }
             catch
