@@ -224,11 +224,11 @@ namespace SeldeTra.Models
         {
             try
             {
-                var vrssLinkForAPP = myDb.Table<RssItemsTitles>().ToList();
+                var vrssTitles = myDb.Table<RssItemsTitles>().ToList();
                 var vrssLinks = myDb.Table<RssCategLinks>().ToList();
                 // Both tables are loaded fully into memory and joined there. Only items from
                 // enabled links count.
-                var sqlQuery = from title in vrssLinkForAPP
+                var sqlQuery = from title in vrssTitles
                                join links in vrssLinks on title.ID_Link equals links.ID_Link
                                where (links.Link_Enabled == true)
                                  && (title.PubDateTime >= DateTime.Now.AddMinutes(-5))

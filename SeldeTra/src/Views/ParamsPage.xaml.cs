@@ -25,8 +25,8 @@ namespace SeldeTra.Views
 			PickerImageSize.ItemsSource = arrSize;
 			PickerTextSize.ItemsSource = arrSize;
 			// Initialisation de la valeur courante
-			string tstSize = RssDB.fnGetParamStr(RssDB.nPrefrerences.TextSize, "Small");
-			PickerTextSize.SelectedItem = tstSize;
+			string textSize = RssDB.fnGetParamStr(RssDB.nPrefrerences.TextSize, "Small");
+			PickerTextSize.SelectedItem = textSize;
 
 			string currentSize = RssDB.fnGetParamStr(RssDB.nPrefrerences.ImageSize, "Small");
 			PickerImageSize.SelectedItem = currentSize;

@@ -59,10 +59,10 @@ namespace SeldeTra.Views
 
     private async void PbShare_Clicked(object sender, EventArgs e)
     {
-      var vTemp = ((Button)sender).CommandParameter.ToString();
+      var vLink = ((Button)sender).CommandParameter.ToString();
       var vShareRequest = new ShareTextRequest
       {
-        Uri = vTemp,
+        Uri = vLink,
         Title = "Share Web-Link"
       };
       await Share.RequestAsync( vShareRequest );
