@@ -307,7 +307,6 @@ namespace SeldeTra.Models
             using (System.Xml.XmlReader reader = System.Xml.XmlReader.Create(rssURL))
             {
                 SyndicationFeed feed = SyndicationFeed.Load(reader);
-                reader.Close();
             }
         }
         private static void _fnRefreshRssTitles(int ID_Link, string rssURL, nCategories ID_Categ, string RssSource, DateTime LastDtRefresh, bool bQuickLoading=false, int iMaxItems=15)
